@@ -25,30 +25,29 @@ public partial class LoopHandler : MonoBehaviour
 	public static float SCREEN_AR_16_10 = 1.6f;
 	public static float SCREEN_AR_9_5 = 1.8f;
 	/// <summary>
-	/// These are the main screen states. SPLASH_STATE has no initializer, so it is 0. Each value
-	/// must stay unique, because loopMainState holds exactly one of them.
+	/// These are the main screen states. They are constants because Update switches on them. Each
+	/// value must stay unique, because loopMainState holds exactly one of them.
 	/// </summary>
-	public static int MAIN_STATE = 1;
-	public static int WORLDS_STATE = 2;
-	public static int STAGES_STATE = 3;
-	public static int INGAME_STATE = 4;
-	public static int OPTIONS_STATE = 5;
-	public static int STORE_STATE = 6;
-	public static int PAUSE_STATE = 7;
-	public static int GAMEOVER_STATE = 8;
-	public static int STAGECLEAR_STATE = 9;
+	public const int MAIN_STATE = 1;
+	public const int WORLDS_STATE = 2;
+	public const int STAGES_STATE = 3;
+	public const int INGAME_STATE = 4;
+	public const int OPTIONS_STATE = 5;
+	public const int STORE_STATE = 6;
+	public const int PAUSE_STATE = 7;
+	public const int GAMEOVER_STATE = 8;
+	public const int STAGECLEAR_STATE = 9;
 	/// <summary>
-	/// Left at the default 0 on purpose. loopMainState below starts from it, so the loop begins on
-	/// the splash screen.
+	/// loopMainState below starts from it, so the loop begins on the splash screen.
 	/// </summary>
-	public static int SPLASH_STATE;
+	public const int SPLASH_STATE = 0;
 	/// <summary>
-	/// These are the phases within a screen state. ENTER_STATE defaults to 0, UPDATE is 1 and EXIT
-	/// is 2. loopSubState starts at ENTER so the first screen gets its entry step.
+	/// These are the phases within a screen state: ENTER is 0, UPDATE is 1 and EXIT is 2.
+	/// loopSubState starts at ENTER so the first screen gets its entry step.
 	/// </summary>
-	public static int UPDATE_STATE = 1;
-	public static int ENTER_STATE;
-	public static int EXIT_STATE = 2;
+	public const int UPDATE_STATE = 1;
+	public const int ENTER_STATE = 0;
+	public const int EXIT_STATE = 2;
 	/// <summary>
 	/// SHOW_SUBMENU defaults to 0 and HIDE_SUBMENU is 1. Both are values for subMenuState.
 	/// </summary>
