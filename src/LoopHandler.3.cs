@@ -456,4 +456,72 @@ public partial class LoopHandler : MonoBehaviour {
 	} // end ActivateUI()
 	
 	
+	private void UpdateMenuUIWorldsPadlock() { // The padlock covers the snapshot of a world still locked
+		eWorldPadlockRenderer.enabled = worldsUnlockedList[currentWorldSnapshot] == 0;
+	} // end UpdateMenuUIWorldsPadlock()
+	
+	
+	private void UpdateMenuUIWorldsStarsCollected() { // Eight stages of three stars make 24 a world
+		textWorldStarsCollected.text = worldsStarsCollectedList[currentWorldSnapshot] + "/24";
+	} // end UpdateMenuUIWorldsStarsCollected()
+	
+	
+	/// <summary>
+	/// Labels the eight buttons with the global stage numbers of the current world, the numbering
+	/// that textLevelCounter shows in play: world 2 shows 9 to 16.
+	/// </summary>
+	private void UpdateMenuUIStagesNumbers() {
+		TextMesh[] stageNumbers = { textStageNumber01, textStageNumber02, textStageNumber03, textStageNumber04,
+			textStageNumber05, textStageNumber06, textStageNumber07, textStageNumber08 };
+		int firstStage = (StageHandler.currentWorld - 1) * 8 + 1;
+		for (int i = 0; i < stageNumbers.Length; i++)
+			stageNumbers[i].text = "" + (firstStage + i);
+	} // end UpdateMenuUIStagesNumbers()
+	
+	
+	private void UpdateMenuUIStagesUnlocked() { // LoadMenuAssets leaves the locked texture to here
+		Renderer[] stageButtons = { buttonStage01Renderer, buttonStage02Renderer, buttonStage03Renderer, buttonStage04Renderer,
+			buttonStage05Renderer, buttonStage06Renderer, buttonStage07Renderer, buttonStage08Renderer };
+		int firstIndex = (StageHandler.currentWorld - 1) * 8;
+		for (int i = 0; i < stageButtons.Length; i++) {
+			if (stagesUnlockedList[firstIndex + i] >= 1) stageButtons[i].material.mainTexture = buttonStageUnlockedTex;
+			else stageButtons[i].material.mainTexture = buttonStageLockedTex;
+		}
+	} // end UpdateMenuUIStagesUnlocked()
+	
+	
+	/// <summary>
+	/// Three star renderers a stage, in stage order: the first ones up to the saved stars are full.
+	/// </summary>
+	private void UpdateMenuUIStagesStars() {
+		Renderer[] stageStars = { eStage01Star1Renderer, eStage01Star2Renderer, eStage01Star3Renderer,
+			eStage02Star1Renderer, eStage02Star2Renderer, eStage02Star3Renderer,
+			eStage03Star1Renderer, eStage03Star2Renderer, eStage03Star3Renderer,
+			eStage04Star1Renderer, eStage04Star2Renderer, eStage04Star3Renderer,
+			eStage05Star1Renderer, eStage05Star2Renderer, eStage05Star3Renderer,
+			eStage06Star1Renderer, eStage06Star2Renderer, eStage06Star3Renderer,
+			eStage07Star1Renderer, eStage07Star2Renderer, eStage07Star3Renderer,
+			eStage08Star1Renderer, eStage08Star2Renderer, eStage08Star3Renderer };
+		int firstIndex = (StageHandler.currentWorld - 1) * 8;
+		for (int i = 0; i < stageStars.Length; i++) {
+			if (i % 3 < stagesStarsCollectedList[firstIndex + i / 3]) stageStars[i].material.mainTexture = fillStarTexture;
+			else stageStars[i].material.mainTexture = emptyStarTexture;
+		}
+	} // end UpdateMenuUIStagesStars()
+	
+	
+	private void AlignSocialGamingData() { // Hands the local progress to the gaming service
+		for (int i = 0; i < stagesStarsCollectedList.Length; i++) {
+			if (stagesStarsCollectedList[i] > 0) SocialGaming.UpdateLevelProgression(i + 1, stagesStarsCollectedList[i]);
+		}
+		SocialGaming.UpdateAchievementsData();
+	} // end AlignSocialGamingData()
+	
+	
+	private void UnloadUnusedGameAssets() { // Frees what no reference holds any more
+		Resources.UnloadUnusedAssets();
+		System.GC.Collect();
+	} // end UnloadUnusedGameAssets()
+	
+	
 } // end class
