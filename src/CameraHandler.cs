@@ -187,7 +187,7 @@ public class CameraHandler : MonoBehaviour
             }
             else
             {
-                if (this.camState == CameraHandler.UPDATING && this.cameraTransform.position != CameraHandler.SPLASH_POS)
+                if (this.camState == CameraHandler.UPDATING)
                 {
                     this.cameraTransform.position = this.cameraTransform.position + this.dirVector * scaledDeltaTime * 2f;
                     // Ends on passing the target y. Only y is snapped, because this slide moves
@@ -218,7 +218,7 @@ public class CameraHandler : MonoBehaviour
                 }
                 else
                 {
-                    if (this.camState == CameraHandler.UPDATING && this.cameraTransform.position != CameraHandler.MAIN_POS)
+                    if (this.camState == CameraHandler.UPDATING)
                     {
                         // Coming from splash, main uses the same constant 2 units per second as
                         // the splash slide, from y 0 to -6.
@@ -405,7 +405,7 @@ public class CameraHandler : MonoBehaviour
                     }
                     else
                     {
-                        if (this.camState == CameraHandler.UPDATING && this.cameraTransform.position != CameraHandler.OPTIONS_POS)
+                        if (this.camState == CameraHandler.UPDATING)
                         {
                             if (this.cameraTransform.position.x <= CameraHandler.OPTIONS_POS.x - CameraHandler.ACC_RANGE_H)
                             {
@@ -464,7 +464,7 @@ public class CameraHandler : MonoBehaviour
                         }
                         else
                         {
-                            if (this.camState == CameraHandler.UPDATING && this.cameraTransform.position != CameraHandler.STORE_POS)
+                            if (this.camState == CameraHandler.UPDATING)
                             {
                                 if (this.cameraTransform.position.x >= CameraHandler.STORE_POS.x + CameraHandler.ACC_RANGE_H)
                                 {
@@ -523,7 +523,7 @@ public class CameraHandler : MonoBehaviour
                             }
                             else
                             {
-                                if (this.camState == CameraHandler.UPDATING && this.cameraTransform.position != CameraHandler.WORLDS_POS)
+                                if (this.camState == CameraHandler.UPDATING)
                                 {
                                     if (LoopHandler.loopPrevState.Equals(LoopHandler.MAIN_STATE))
                                     {
@@ -635,7 +635,7 @@ public class CameraHandler : MonoBehaviour
                                 }
                                 else
                                 {
-                                    if (this.camState == CameraHandler.UPDATING && this.cameraTransform.position != CameraHandler.STAGES_POS)
+                                    if (this.camState == CameraHandler.UPDATING)
                                     {
                                         if (this.cameraTransform.position.y >= CameraHandler.STAGES_POS.y + CameraHandler.ACC_RANGE_V)
                                         {
