@@ -151,7 +151,10 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random generator = new System.Random();
+		static System.Random generator = new System.Random();
+
+		// Setting it starts the sequence again from that seed.
+		public static int seed { set { generator = new System.Random(value); } }
 
 		// The maximum is excluded.
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
