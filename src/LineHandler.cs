@@ -162,9 +162,12 @@ if(other.CompareTag("ET1")) {
 // it is set once.
 if(LoopHandler.loopMainState == LoopHandler.INGAME_STATE && LoopHandler.loopSubState == LoopHandler.UPDATE_STATE && !LoopHandler.needGameoverState && !LoopHandler.needStageclearState && !LoopHandler.needPauseState)
 LoopHandler.needGameoverState = true;
-} else if (other.CompareTag("ET2") || other.CompareTag("PU")) {
+} else if (other.CompareTag("ET2")) {
 ElementHandler auxElement = (ElementHandler)other.gameObject.GetComponent(typeof(ElementHandler));
 auxElement.Clear(false);
+} else if (other.CompareTag("PU")) {
+PowerUpHandler auxPowerUp = (PowerUpHandler)other.gameObject.GetComponent(typeof(PowerUpHandler));
+auxPowerUp.Clear(false);
 }
 }
 }

@@ -81,6 +81,20 @@ public class PlayTests : GameTest
 		Assert.Equal("MAIN/UPDATE", Game.State());
 	}
 
+	[Theory]
+	[InlineData("PowerUps/ShootsUp")]
+	[InlineData("Elements/Wall")]
+	public void APowerUpOrWallThatReachesTheLineIsClearedWithoutEndingTheStage(string prefabPath)
+	{
+		ToPlay();
+		Transform prefab = ((GameObject)Resources.Load("Prefabs/" + prefabPath)).transform;
+		Transform piece = (Transform)UnityEngine.Object.Instantiate(prefab, new Vector3(0, -20.16f, 0), prefab.rotation);
+		piece.parent = GeneratorHandler.generatorTransform;
+		Game.Wait(0.5f);
+		Assert.Null(piece.collider);
+		Assert.Equal("INGAME/UPDATE", Game.State());
+	}
+
 	// Scores as eaten energies and caught stars do, up to the stage's target.
 	static void ReachTarget(int stars)
 	{
