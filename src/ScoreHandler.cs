@@ -171,6 +171,8 @@ public class ScoreHandler : MonoBehaviour
 		scoreToReach = 0;
 
 		starsGenerated = 0;
+		// No star comes before ComputeDeltaStar sets this stage's step at the end of the fade-in.
+		deltaStar = float.MaxValue;
 		
 		numCombos = 0;
 		numEnergy = 0;

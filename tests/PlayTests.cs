@@ -95,6 +95,17 @@ public class PlayTests : GameTest
 		Assert.Equal("INGAME/UPDATE", Game.State());
 	}
 
+	[Fact]
+	public void StarsComeAtTheStagesScoreStepsFromTheFirstStageOn()
+	{
+		ToPlay();
+		Assert.Equal(0, ScoreHandler.starsGenerated);
+		ScoreHandler.ComputeScore((int)ScoreHandler.deltaStarBase, false, false);
+		Game.Frame();
+		Assert.Equal(1, ScoreHandler.starsGenerated);
+		Assert.True(WaitFor(() => All<ElementHandler>().Any(e => e.elementType == ElementHandler.STAR), 1));
+	}
+
 	// Scores as eaten energies and caught stars do, up to the stage's target.
 	static void ReachTarget(int stars)
 	{
