@@ -46,7 +46,15 @@ public abstract class GameTest : IDisposable
 
 	protected void ToStages(int world = 1, string platform = "WindowsPlayer")
 	{
-		ToWorlds(platform);
+		ToMenu(platform);
+		OpenStages(world);
+	}
+
+	// From the main menu through world select to that world's stages.
+	protected static void OpenStages(int world = 1)
+	{
+		Game.Click("buttonStart");
+		Game.Wait(2);
 		for (int w = 1; w < world; w++)
 		{
 			Game.Click("buttonArrowRX");

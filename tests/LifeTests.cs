@@ -16,10 +16,7 @@ public class LifeTests : GameTest
 		Game.Click("buttonSound");
 		Game.Key("Escape");
 		Game.Wait(2);
-		Game.Click("buttonStart");
-		Game.Wait(2);
-		Game.Click("buttonWorldSnap");
-		Game.Wait(2);
+		OpenStages();
 		Game.Click("buttonStage01");
 		Game.Wait(6);
 		ScoreHandler.ComputeScore((int)ScoreHandler.scoreToReach, false, false);

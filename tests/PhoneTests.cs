@@ -40,10 +40,7 @@ public class PhoneTests : GameTest
 		ToMenu("Android");
 		Game.Click("buttonSocialGaming");
 		Assert.Equal(SocialGaming.CONNECTED, SocialGaming.state);
-		Game.Click("buttonStart");
-		Game.Wait(2);
-		Game.Click("buttonWorldSnap");
-		Game.Wait(2);
+		OpenStages();
 		Events();
 		Game.Click("buttonStage01");
 		Game.Wait(6);
@@ -63,10 +60,7 @@ public class PhoneTests : GameTest
 		Assert.False(Obj("buttonQuit").active);
 		Game.Click("buttonSocialGaming");
 		Assert.Contains("achievements shown", Events());
-		Game.Click("buttonStart");
-		Game.Wait(2);
-		Game.Click("buttonWorldSnap");
-		Game.Wait(2);
+		OpenStages();
 		Game.Click("buttonStage01");
 		Assert.True(WaitFor(() => Game.VisibleTexts().Contains("textCurrentUnlockedAchievement: Energy Novice"), 6));
 		Assert.True(Rend("eCup").enabled);
@@ -76,12 +70,7 @@ public class PhoneTests : GameTest
 		Assert.DoesNotContain("textCurrentUnlockedAchievement: Energy Novice", Game.VisibleTexts());
 		Assert.Contains("achievement reported: Energy Novice", Events());
 
-		Launch("IPhonePlayer");
-		Game.Wait(12);
-		Game.Click("buttonStart");
-		Game.Wait(2);
-		Game.Click("buttonWorldSnap");
-		Game.Wait(2);
+		ToStages(1, "IPhonePlayer");
 		Game.Click("buttonStage01");
 		Game.Wait(6);
 		Assert.False(Rend("eCup").enabled);
