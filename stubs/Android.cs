@@ -16,9 +16,11 @@ public class EtceteraAndroid
 		Engine.Events.Add("alert: " + openAlert);
 	}
 
-	// Host-facing: the player presses a button of the open alert.
+	// Host-facing: the player presses a button of the open alert; with none open there is nothing to press.
 	public static void AnswerAlert(string button)
 	{
+		if (openAlert == null)
+			return;
 		openAlert = null;
 		Engine.Events.Add("alert answered: " + button);
 		EtceteraAndroidManager.RaiseAlertButtonClicked(button);

@@ -72,6 +72,7 @@ public abstract class GameTest : IDisposable
 		Game.Click("buttonStage01");
 		Game.Wait(5);
 		Assert.Equal(GeneratorHandler.LIVE, GeneratorHandler.generatorState);
+		if (!hints) Assert.False(LoopHandler.gameInPause);
 	}
 
 	// Frames until the condition holds, at most that long; whether it came.
