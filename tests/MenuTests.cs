@@ -19,7 +19,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void OptionsSwitchesAreSavedAndEscapeGoesBack()
+	public void OptionsSwitchesAreSavedAndBackOrEscapeGoesBack()
 	{
 		ToMenu();
 		Game.Click("buttonOptions");
@@ -40,6 +40,11 @@ public class MenuTests : GameTest
 		Game.Wait(2);
 		Assert.Contains("music Audio/crazy_kangaroo_full_loop plays", Events());
 		Game.Key("Escape");
+		Game.Wait(2);
+		Assert.Equal("MAIN/UPDATE", Game.State());
+		Game.Click("buttonOptions");
+		Game.Wait(2);
+		Game.Click("buttonBack3");
 		Game.Wait(2);
 		Assert.Equal("MAIN/UPDATE", Game.State());
 	}
