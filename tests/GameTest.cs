@@ -27,6 +27,8 @@ public abstract class GameTest : IDisposable
 	protected void Launch(string platform = "WindowsPlayer", int width = 640, int height = 960, bool offline = false)
 	{
 		Game.Launch(platform, width, height, prefs, offline);
+		// The same draws each run, so that a test's play goes the same way every time.
+		UnityEngine.Random.seed = 1;
 	}
 
 	// Launched and waited through the splash to the main menu.
