@@ -110,7 +110,7 @@ public class GeneratorTests : GameTest
 		Transform ice = (Transform)Object.Instantiate(prefab, new Vector3(0, -18, 0), prefab.rotation);
 		((ElementHandler)ice.GetComponent(typeof(ElementHandler))).ActivateFX();
 		Assert.True(Rend("ice").enabled);
-		Assert.Empty(Spawns(GeneratorHandler.ICE_TTL - 0.1f).Where(s => s.Value.transform != ice));
+		Assert.DoesNotContain(Spawns(GeneratorHandler.ICE_TTL - 0.1f), s => s.Value.transform != ice);
 		Game.Wait(0.2f);
 		Assert.False(GeneratorHandler.iceActivate);
 		Assert.Equal(IceFXHandler.ZOMBIE, GeneratorHandler.iceFXScript.iceFXState);

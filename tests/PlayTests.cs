@@ -73,7 +73,7 @@ public class PlayTests : GameTest
 		Game.Click("buttonRetry");
 		Game.Wait(6);
 		Assert.Equal("INGAME/UPDATE", Game.State());
-		Assert.Empty(All<ElementHandler>().Where(e => e.transform.position.y < -18));
+		Assert.DoesNotContain(All<ElementHandler>(), e => e.transform.position.y < -18);
 		Assert.True(WaitFor(() => Game.State() == "GAMEOVER/UPDATE", 600));
 		Game.Wait(2);
 		Game.Click("buttonMenu");
