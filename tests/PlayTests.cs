@@ -211,5 +211,9 @@ public class PlayTests : GameTest
 		Assert.True(WaitFor(() => All<CometHandler>().Length == 0, 10));
 		Game.Frame();
 		Assert.Contains("textShootCounter: x " + CannonHandler.MAX_COMETS_ON_SCREEN, Game.VisibleTexts());
+		// A comet fired down into the bottom border gives its slot back once.
+		Game.Click(Screen.width / 2, 10);
+		Game.Wait(1);
+		Assert.Equal(0, CannonHandler.currentCometsOnScreen);
 	}
 }

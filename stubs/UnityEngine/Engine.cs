@@ -73,11 +73,7 @@ namespace UnityEngine
 				var mb = c as MonoBehaviour;
 				if (mb != null) scripts.Add(mb);
 			}
-			foreach (MonoBehaviour mb in scripts)
-				if (Runs(mb) && !mb.started) {
-					mb.started = true;
-					Call(mb, "Start");
-				}
+			StartNew(scripts);
 			foreach (MonoBehaviour mb in scripts)
 				if (Runs(mb) && mb.started) Call(mb, "Update");
 			foreach (Coroutine co in coroutines.ToList()) {
@@ -88,10 +84,23 @@ namespace UnityEngine
 			coroutines.RemoveAll(co => co.done);
 			foreach (MonoBehaviour mb in scripts)
 				if (Runs(mb) && mb.started) Call(mb, "LateUpdate");
-			if (Time.deltaTime > 0) Physics.Triggers();
+			// A script made during this frame gets its Start before any physics message reaches it.
+			if (Time.deltaTime > 0) {
+				StartNew(components.OfType<MonoBehaviour>().ToList());
+				Physics.Triggers();
+			}
 			UpdateVisibility();
 			DestroyPending();
 			Input.EndFrame();
+		}
+
+		static void StartNew(List<MonoBehaviour> scripts)
+		{
+			foreach (MonoBehaviour mb in scripts)
+				if (Runs(mb) && !mb.started) {
+					mb.started = true;
+					Call(mb, "Start");
+				}
 		}
 
 		static bool Runs(MonoBehaviour mb) { return !mb.destroyed && mb.awoken && mb.enabled && mb.go.Live; }
