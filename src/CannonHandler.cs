@@ -98,8 +98,11 @@ public class CannonHandler : MonoBehaviour {
 
 	public virtual void Update() {
 		// Time is still stopped on the frame that a resume button ends a pause: that press is
-		// the button's.
-		if (LoopHandler.gameInPause || Time.deltaTime == 0) return;
+		// the button's. A pause ends the aiming, so a press held into it never fires.
+		if (LoopHandler.gameInPause || Time.deltaTime == 0) {
+			aiming = false;
+			return;
+		}
 
 		UpdatePowerUps(Time.deltaTime);
 

@@ -167,8 +167,17 @@ public class PlayTests : GameTest
 		Assert.Null(Game.Hint());
 		Assert.False(LoopHandler.gameInPause);
 		Assert.Contains("howTo1-show=2", File.ReadAllText(prefs));
+		// A press held into the next hint's pause fires nothing, neither at its release nor after
+		// the resume.
+		Vector3 aim = Camera.main.WorldToScreenPoint(new Vector3(0, -17, 0));
+		Input.SetPointer(aim, true);
 		Assert.True(WaitFor(() => Game.Hint() != null, 6));
 		Assert.NotEqual("Textures/UI_HowTo/how_to_1_512", Game.Hint());
+		Input.SetPointer(aim, false);
+		Game.Frame();
+		Game.Click("buttonResume2");
+		Game.Wait(0.1f);
+		Assert.Equal(0, CannonHandler.currentCometsOnScreen);
 	}
 
 	[Fact]
