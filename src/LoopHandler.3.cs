@@ -510,9 +510,9 @@ public partial class LoopHandler : MonoBehaviour {
 	} // end UpdateMenuUIStagesStars()
 	
 	
-	private void AlignSocialGamingData() { // Hands the local progress to the gaming service
+	private void AlignSocialGamingData() { // Hands every cleared stage (unlock value 2) to the gaming service
 		for (int i = 0; i < stagesStarsCollectedList.Length; i++) {
-			if (stagesStarsCollectedList[i] > 0) SocialGaming.UpdateLevelProgression(i + 1, stagesStarsCollectedList[i]);
+			if (stagesUnlockedList[i] == 2) SocialGaming.UpdateLevelProgression(i + 1, stagesStarsCollectedList[i]);
 		}
 		SocialGaming.UpdateAchievementsData();
 	} // end AlignSocialGamingData()

@@ -36,7 +36,8 @@ public class PhoneTests : GameTest
 	[Fact]
 	public void AndroidHidesTheBannerInPlayAndHandsProgressToTheGameServiceAfterItsLogin()
 	{
-		Saved("stage1-stars=2", "howToOn=0");
+		// Stage 2 was cleared with no star.
+		Saved("stage1-unlock=2", "stage1-stars=2", "stage2-unlock=2", "howToOn=0");
 		ToMenu("Android");
 		Game.Click("buttonSocialGaming");
 		Assert.Equal(SocialGaming.CONNECTED, SocialGaming.state);
@@ -46,7 +47,9 @@ public class PhoneTests : GameTest
 		Game.Wait(6);
 		Assert.Equal("INGAME/UPDATE", Game.State());
 		Assert.Equal("hidden", AdMobAndroid.bannerState);
-		Assert.Contains("level reported: stage 1, 2 stars", Events());
+		string events = Events();
+		Assert.Contains("level reported: stage 1, 2 stars", events);
+		Assert.Contains("level reported: stage 2, 0 stars", events);
 		Game.Click("buttonPause");
 		Game.Wait(2);
 		Assert.Equal("shown", AdMobAndroid.bannerState);
