@@ -5,21 +5,24 @@ using UnityEngine;
 
 public class EtceteraAndroid
 {
-	// The open alert as "title [positive/negative]", null when none is open; the host reads it.
+	// The open alert as "title [positive/negative]", null when none is open; tests read it.
 	public static string openAlert;
+	static string[] alertButtons;
 	// The last review prompt's title, null before any.
 	public static string reviewPrompt;
 
 	public static void showAlert(string title, string message, string positiveButton, string negativeButton)
 	{
 		openAlert = title + " [" + positiveButton + "/" + negativeButton + "]";
+		alertButtons = new[] { positiveButton, negativeButton };
 		Engine.Events.Add("alert: " + openAlert);
 	}
 
-	// Host-facing: the player presses a button of the open alert; with none open there is nothing to press.
+	// Host-facing: the player presses a button of the open alert; with none open, or with a name
+	// that is not one of its buttons, there is nothing to press.
 	public static void AnswerAlert(string button)
 	{
-		if (openAlert == null)
+		if (openAlert == null || Array.IndexOf(alertButtons, button) < 0)
 			return;
 		openAlert = null;
 		Engine.Events.Add("alert answered: " + button);
@@ -49,7 +52,7 @@ public enum AdMobAndroidAd { phone_320x50 }
 
 public class AdMobAndroid
 {
-	// The banner: null before createBanner, then "created", "shown" or "hidden"; the host reads it.
+	// The banner: null before createBanner, then "created", "shown" or "hidden"; tests read it.
 	public static string bannerState;
 
 	// A new ad session has no banner yet.

@@ -73,6 +73,10 @@ public class MenuTests : GameTest
 		Game.Click("buttonClear");
 		Assert.Equal("Clear Data [Clear/Cancel]", EtceteraAndroid.openAlert);
 		Assert.Equal(1, LoopHandler.stagesUnlockedList[8]);
+		// Not one of this alert's buttons: nothing is pressed.
+		Game.Answer("Quit");
+		Assert.False(Game.Quit);
+		Assert.NotNull(EtceteraAndroid.openAlert);
 		Game.Answer("Cancel");
 		Assert.Equal(1, LoopHandler.stagesUnlockedList[8]);
 		Game.Click("buttonClear");
