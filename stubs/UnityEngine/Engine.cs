@@ -68,11 +68,7 @@ namespace UnityEngine
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			if (Time.deltaTime > 0) Physics.Simulate(Time.deltaTime);
-			var scripts = new List<MonoBehaviour>();
-			foreach (Component c in components) {
-				var mb = c as MonoBehaviour;
-				if (mb != null) scripts.Add(mb);
-			}
+			var scripts = components.OfType<MonoBehaviour>().ToList();
 			StartNew(scripts);
 			foreach (MonoBehaviour mb in scripts)
 				if (Runs(mb) && mb.started) Call(mb, "Update");
@@ -94,6 +90,7 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
+		// Start for each running script of the list that has not had it yet.
 		static void StartNew(List<MonoBehaviour> scripts)
 		{
 			foreach (MonoBehaviour mb in scripts)
