@@ -220,9 +220,9 @@ public class AudioManager : MonoBehaviour
             }
             else
             {
-                // If the clip is already set but silent, it fades out from its current volume and
-                // then plays again with no clip change.
-                if(aSourceMusic.isPlaying == false)
+                // If the clip is already set but silent, or a pause or stop fade would silence it,
+                // it fades out from its current volume and then plays again with no clip change.
+                if(aSourceMusic.isPlaying == false || fadeState == MUSIC_FADE_OUT_THEN_PAUSE || fadeState == MUSIC_FADE_OUT_THEN_STOP)
                     {
                     fadeState = MUSIC_FADE_OUT_THEN_PLAY;
                     currentMusic = NONE;
@@ -240,10 +240,11 @@ public class AudioManager : MonoBehaviour
                 }
                 else
                 {
-                    // While paused, a stopped in-game track is not restarted here.
+                    // While paused, the in-game track is not restarted here. Otherwise a stopped
+                    // track, or one that a pause or stop fade would silence, plays again.
                     if(LoopHandler.gameInPause == false)
                         {
-                        if(aSourceMusic.isPlaying == false)
+                        if(aSourceMusic.isPlaying == false || fadeState == MUSIC_FADE_OUT_THEN_PAUSE || fadeState == MUSIC_FADE_OUT_THEN_STOP)
                             {
                             fadeState = MUSIC_FADE_OUT_THEN_PLAY;
                             currentMusic = NONE;

@@ -61,6 +61,13 @@ public class MenuTests : GameTest
 		Assert.Equal(0, LoopHandler.stagesStarsCollectedList[0]);
 		Assert.Equal(1, LoopHandler.enableMusic);
 		Assert.DoesNotContain("stage9-unlock=1", File.ReadAllText(prefs));
+		// Music switched off and the data cleared before its fade ends: the music comes back on.
+		Game.Wait(2);
+		Game.Click("buttonMusic");
+		Game.Click("buttonClear");
+		Events();
+		Game.Wait(2);
+		Assert.DoesNotContain("music stopped", Events());
 	}
 
 	[Fact]
