@@ -102,8 +102,8 @@ public class BombFXHandler : MonoBehaviour
     }
     
     /// <summary>
-    /// The blast scores on every frame that an element stays in the trigger. Clear(false) on the
-    /// element has to stop this from repeating, otherwise the same element is scored again.
+    /// The blast scores on every frame that an element stays in the trigger, so an element that
+    /// Clear(false) has already turned ZOMBIE is skipped, or it would be scored again.
     /// </summary>
     public virtual void OnTriggerStay(Collider other)
     {
@@ -114,16 +114,18 @@ public class BombFXHandler : MonoBehaviour
                 if(other.CompareTag("ET1") || other.CompareTag("ET2"))
                     {
                     var elementHandler = ((ElementHandler)other.gameObject.GetComponent(typeof(ElementHandler)));
-                    // Elements still in their BORN state are left untouched and not scored.
-                    if(elementHandler.elementState == ElementHandler.BORN)
+                    // Elements still in their BORN state, and those already cleared, are left
+                    // untouched and not scored.
+                    if(elementHandler.elementState == ElementHandler.BORN || elementHandler.elementState == ElementHandler.ZOMBIE)
                         {
                         return;
                     }
-                    // Stars are not cleared, but they still fall through to the ET2 score below.
-                    if(elementHandler.elementType != ElementHandler.STAR)
+                    // Stars are left to the comets: the blast neither clears nor scores them.
+                    if(elementHandler.elementType == ElementHandler.STAR)
                         {
-                        elementHandler.Clear(false);
+                        return;
                     }
+                    elementHandler.Clear(false);
                     if(elementHandler.elementType == ElementHandler.STD_BLUE_ENERGY || elementHandler.elementType == ElementHandler.STD_RED_ENERGY || elementHandler.elementType == ElementHandler.STD_GREEN_ENERGY || elementHandler.elementType == ElementHandler.STD_PURPLE_ENERGY || elementHandler.elementType == ElementHandler.STD_YELLOW_ENERGY)
                         {
                         ScoreHandler.ComputeScore(ElementHandler.STD_ENERGY_SCORE, true, false);
@@ -154,8 +156,8 @@ public class BombFXHandler : MonoBehaviour
                                     }
                                     else
                                     {
-                                        // Any other type, stars included, is scored with ET2_SCORE
-                                        // and the second flag set to false.
+                                        // Any other type is scored with ET2_SCORE and the second
+                                        // flag set to false.
                                         ScoreHandler.ComputeScore(ElementHandler.ET2_SCORE, false, false);
                                     }
                                 }

@@ -79,13 +79,15 @@ if(StageHandler.stageState == StageHandler.UPDATING)
 if(other.CompareTag("ET1") || other.CompareTag("ET2")) {
 // Both tags are expected to carry an ElementHandler component.
 ElementHandler auxElement = (ElementHandler)other.gameObject.GetComponent(typeof(ElementHandler));
-// Pieces still in BORN are skipped until they are live.
-if(auxElement.elementState == ElementHandler.BORN)
+// Pieces still in BORN are skipped until they are live. OnTriggerStay runs every physics step
+// while overlapping, so pieces already cleared (ZOMBIE) are skipped too, or they would be scored
+// again.
+if(auxElement.elementState == ElementHandler.BORN || auxElement.elementState == ElementHandler.ZOMBIE)
 return;
-// STAR pieces are not cleared here, yet they still fall into the ET2_SCORE branch below.
-// OnTriggerStay runs every physics step while overlapping, so a piece that stays in the trigger
-// can be scored more than once.
-if(auxElement.elementType != ElementHandler.STAR) auxElement.Clear(false);
+// STAR pieces are left to the comets: the laser neither clears nor scores them.
+if(auxElement.elementType == ElementHandler.STAR)
+return;
+auxElement.Clear(false);
 // MODE SCORING
 if(auxElement.elementType == ElementHandler.STD_BLUE_ENERGY || auxElement.elementType == ElementHandler.STD_RED_ENERGY || auxElement.elementType == ElementHandler.STD_GREEN_ENERGY
 || auxElement.elementType == ElementHandler.STD_PURPLE_ENERGY || auxElement.elementType == ElementHandler.STD_YELLOW_ENERGY)

@@ -95,6 +95,33 @@ public class PlayTests : GameTest
 		Assert.Equal("INGAME/UPDATE", Game.State());
 	}
 
+	// A piece of play made at that point, under the generator as the spawned ones are.
+	static ElementHandler Piece(string prefabPath, Vector3 position)
+	{
+		Transform prefab = ((GameObject)Resources.Load("Prefabs/" + prefabPath)).transform;
+		Transform piece = (Transform)UnityEngine.Object.Instantiate(prefab, position, prefab.rotation);
+		piece.parent = GeneratorHandler.generatorTransform;
+		return (ElementHandler)piece.GetComponent(typeof(ElementHandler));
+	}
+
+	[Fact]
+	public void ABombAndALaserGoingOffTogetherScoreAnEnergyOnceAndLeaveAStarToTheComets()
+	{
+		ToPlay();
+		// Only the two pieces below are in play: the generator is frozen and its pieces are gone.
+		GeneratorHandler.iceActivate = true;
+		foreach (ElementHandler e in All<ElementHandler>()) e.Clear(true);
+		ElementHandler energy = Piece("Elements/StdRedEnergy", new Vector3(-0.4f, -17, 0));
+		ElementHandler star = Piece("Elements/Star", new Vector3(0.4f, -17, 0));
+		Assert.True(WaitFor(() => energy.elementState == ElementHandler.LIVE && star.elementState == ElementHandler.LIVE, 2));
+		Piece("Elements/Bomb", energy.transform.position).ActivateFX();
+		Piece("Elements/Laser", energy.transform.position).ActivateFX();
+		Game.Wait(1.5f);
+		Assert.Equal(ElementHandler.ZOMBIE, energy.elementState);
+		Assert.Equal(ElementHandler.LIVE, star.elementState);
+		Assert.Equal(ElementHandler.STD_ENERGY_SCORE, ScoreHandler.totalScore);
+	}
+
 	[Fact]
 	public void StarsComeAtTheStagesScoreStepsFromTheFirstStageOn()
 	{
