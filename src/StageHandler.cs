@@ -94,7 +94,7 @@ public Transform particlesRainbowFX;
     UVs[1] = new Vector2(1, 0);
     UVs[2] = new Vector2(1, 0.5f);
     UVs[3] = new Vector2(0, 0.5f);
-    UVs2[0] = new Vector2(0.5f, 0.5f);
+    UVs2[0] = new Vector2(0, 0.5f);
     UVs2[1] = new Vector2(1, 0.5f);
     UVs2[2] = new Vector2(1, 1);
     UVs2[3] = new Vector2(0, 1);

@@ -31,6 +31,9 @@ public class PlayTests : GameTest
 		Assert.Contains(Game.VisibleTexts(), t => t.StartsWith("textCombo"));
 		Game.Wait(0.1f);
 		Assert.True(Obj("eEnergybarInside").transform.localScale.x > 0);
+		// The inner bar shows the upper half of the bar's texture, corner for corner.
+		Vector2[] uv = Obj("eEnergybarInside").GetComponent<MeshFilter>().mesh.uv;
+		Assert.Equal(new[] { new Vector2(0, 0.5f), new Vector2(1, 0.5f), new Vector2(1, 1), new Vector2(0, 1) }, uv);
 	}
 
 	[Fact]
