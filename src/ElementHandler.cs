@@ -284,12 +284,12 @@ public class ElementHandler: MonoBehaviour
 				// A resistance below 1 clears the piece immediately.
 				if(resistance < 1)
 					Clear(false);
-				else if(resistance == 2 && scaleVector.x != 1.6f){
+				else if(resistance == 2 && scaleVector.x != 1.5f){
 					scaleVector.x -= elapsedTime;
 					scaleVector.y = scaleVector.z = scaleVector.x;
 				
-					if(scaleVector.x <= 1.6F) {
-						scaleVector.x = scaleVector.y = scaleVector.z = rigidbody.mass = 1.6F;
+					if(scaleVector.x <= 1.5F) {
+						scaleVector.x = scaleVector.y = scaleVector.z = rigidbody.mass = 1.5F;
 						elementTransform.localScale = scaleVector;
 					}
 					else{

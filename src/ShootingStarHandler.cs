@@ -142,8 +142,12 @@ public class ShootingStarHandler : MonoBehaviour
 	/// </summary>
 	public virtual void Clear(bool needDestroy)
 	{
-		if(needDestroy)
+		// Reading .material gave this star its own copies of its materials; they go with it.
+		if(needDestroy) {
+			Destroy(shootingStarRenderer.material);
+			Destroy(tr.material);
 			Destroy(gameObject);
+		}
 		else state = DEAD;
 	}
 }

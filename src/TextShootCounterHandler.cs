@@ -40,6 +40,7 @@ public class TextShootCounterHandler : MonoBehaviour
 			tmpVec.z = 1;
 			eTransform.localScale = new Vector3 (tmpVec.x, tmpVec.y, 1);
 			t = 0;
+			bounceDone = false;
 	    }
 	
     // Update is called once per frame
