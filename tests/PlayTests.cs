@@ -84,27 +84,25 @@ public class PlayTests : GameTest
 		Assert.Equal("MAIN/UPDATE", Game.State());
 	}
 
+	// A piece of play made at that point, under the generator as the spawned ones are.
+	static Transform Piece(string prefabPath, Vector3 position)
+	{
+		Transform prefab = ((GameObject)Resources.Load("Prefabs/" + prefabPath)).transform;
+		Transform piece = (Transform)UnityEngine.Object.Instantiate(prefab, position, prefab.rotation);
+		piece.parent = GeneratorHandler.generatorTransform;
+		return piece;
+	}
+
 	[Theory]
 	[InlineData("PowerUps/ShootsUp")]
 	[InlineData("Elements/Wall")]
 	public void APowerUpOrWallThatReachesTheLineIsClearedWithoutEndingTheStage(string prefabPath)
 	{
 		ToPlay();
-		Transform prefab = ((GameObject)Resources.Load("Prefabs/" + prefabPath)).transform;
-		Transform piece = (Transform)UnityEngine.Object.Instantiate(prefab, new Vector3(0, -20.16f, 0), prefab.rotation);
-		piece.parent = GeneratorHandler.generatorTransform;
+		Transform piece = Piece(prefabPath, new Vector3(0, -20.16f, 0));
 		Game.Wait(0.5f);
 		Assert.Null(piece.collider);
 		Assert.Equal("INGAME/UPDATE", Game.State());
-	}
-
-	// A piece of play made at that point, under the generator as the spawned ones are.
-	static ElementHandler Piece(string prefabPath, Vector3 position)
-	{
-		Transform prefab = ((GameObject)Resources.Load("Prefabs/" + prefabPath)).transform;
-		Transform piece = (Transform)UnityEngine.Object.Instantiate(prefab, position, prefab.rotation);
-		piece.parent = GeneratorHandler.generatorTransform;
-		return (ElementHandler)piece.GetComponent(typeof(ElementHandler));
 	}
 
 	[Fact]
@@ -114,11 +112,11 @@ public class PlayTests : GameTest
 		// Only the two pieces below are in play: the generator is frozen and its pieces are gone.
 		GeneratorHandler.iceActivate = true;
 		foreach (ElementHandler e in All<ElementHandler>()) e.Clear(true);
-		ElementHandler energy = Piece("Elements/StdRedEnergy", new Vector3(-0.4f, -17, 0));
-		ElementHandler star = Piece("Elements/Star", new Vector3(0.4f, -17, 0));
+		ElementHandler energy = Piece("Elements/StdRedEnergy", new Vector3(-0.4f, -17, 0)).GetComponent<ElementHandler>();
+		ElementHandler star = Piece("Elements/Star", new Vector3(0.4f, -17, 0)).GetComponent<ElementHandler>();
 		Assert.True(WaitFor(() => energy.elementState == ElementHandler.LIVE && star.elementState == ElementHandler.LIVE, 2));
-		Piece("Elements/Bomb", energy.transform.position).ActivateFX();
-		Piece("Elements/Laser", energy.transform.position).ActivateFX();
+		Piece("Elements/Bomb", energy.transform.position).GetComponent<ElementHandler>().ActivateFX();
+		Piece("Elements/Laser", energy.transform.position).GetComponent<ElementHandler>().ActivateFX();
 		Game.Wait(1.5f);
 		Assert.Equal(ElementHandler.ZOMBIE, energy.elementState);
 		Assert.Equal(ElementHandler.LIVE, star.elementState);
