@@ -298,45 +298,46 @@ public partial class LoopHandler : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Shows the menu set of objects when b1 is true and the in-game/pause set when b2 is true. The
-	/// two flags are independent, so both sets (or neither) can be visible at once. Objects tied to
-	/// a platform are forced off on the other platforms, so passing true never reveals a button
-	/// whose texture was never loaded there.
+	/// Shows the menu set of objects when menuActive is true and the in-game/pause set when
+	/// inGameActive is true. The two flags are independent, so both sets (or neither) can be
+	/// visible at once. Objects tied to a platform are forced off on the other platforms, so passing
+	/// true never reveals a button whose texture was never loaded there.
 	/// </summary>
-	private void ActivateUI(bool b1, bool b2) {
+	private void ActivateUI(bool menuActive, bool inGameActive) {
 		// Main (menu) Display Activation
-		eTitleRenderer.gameObject.active = b1;
-		eWorldStarsCollectedRenderer.gameObject.active = b1;
-		eWorldPadlockRenderer.gameObject.active = b1;
-		eStage01Star1Renderer.gameObject.active = b1;
-		eStage01Star2Renderer.gameObject.active = b1;
-		eStage01Star3Renderer.gameObject.active = b1;
-		eStage02Star1Renderer.gameObject.active = b1;
-		eStage02Star2Renderer.gameObject.active = b1;
-		eStage02Star3Renderer.gameObject.active = b1;
-		eStage03Star1Renderer.gameObject.active = b1;
-		eStage03Star2Renderer.gameObject.active = b1;
-		eStage03Star3Renderer.gameObject.active = b1;
-		eStage04Star1Renderer.gameObject.active = b1;
-		eStage04Star2Renderer.gameObject.active = b1;
-		eStage04Star3Renderer.gameObject.active = b1;
-		eStage05Star1Renderer.gameObject.active = b1;
-		eStage05Star2Renderer.gameObject.active = b1;
-		eStage05Star3Renderer.gameObject.active = b1;
-		eStage06Star1Renderer.gameObject.active = b1;
-		eStage06Star2Renderer.gameObject.active = b1;
-		eStage06Star3Renderer.gameObject.active = b1;
-		eStage07Star1Renderer.gameObject.active = b1;
-		eStage07Star2Renderer.gameObject.active = b1;
-		eStage07Star3Renderer.gameObject.active = b1;
-		eStage08Star1Renderer.gameObject.active = b1;
-		eStage08Star2Renderer.gameObject.active = b1;
-		eStage08Star3Renderer.gameObject.active = b1;
-		bgMain02Renderer.gameObject.active = b1;
-		buttonStartRenderer.gameObject.active = b1;
-		// The store button exists only on desktop; elsewhere it stays hidden whatever b1 says.
+		eTitleRenderer.gameObject.active = menuActive;
+		eWorldStarsCollectedRenderer.gameObject.active = menuActive;
+		eWorldPadlockRenderer.gameObject.active = menuActive;
+		eStage01Star1Renderer.gameObject.active = menuActive;
+		eStage01Star2Renderer.gameObject.active = menuActive;
+		eStage01Star3Renderer.gameObject.active = menuActive;
+		eStage02Star1Renderer.gameObject.active = menuActive;
+		eStage02Star2Renderer.gameObject.active = menuActive;
+		eStage02Star3Renderer.gameObject.active = menuActive;
+		eStage03Star1Renderer.gameObject.active = menuActive;
+		eStage03Star2Renderer.gameObject.active = menuActive;
+		eStage03Star3Renderer.gameObject.active = menuActive;
+		eStage04Star1Renderer.gameObject.active = menuActive;
+		eStage04Star2Renderer.gameObject.active = menuActive;
+		eStage04Star3Renderer.gameObject.active = menuActive;
+		eStage05Star1Renderer.gameObject.active = menuActive;
+		eStage05Star2Renderer.gameObject.active = menuActive;
+		eStage05Star3Renderer.gameObject.active = menuActive;
+		eStage06Star1Renderer.gameObject.active = menuActive;
+		eStage06Star2Renderer.gameObject.active = menuActive;
+		eStage06Star3Renderer.gameObject.active = menuActive;
+		eStage07Star1Renderer.gameObject.active = menuActive;
+		eStage07Star2Renderer.gameObject.active = menuActive;
+		eStage07Star3Renderer.gameObject.active = menuActive;
+		eStage08Star1Renderer.gameObject.active = menuActive;
+		eStage08Star2Renderer.gameObject.active = menuActive;
+		eStage08Star3Renderer.gameObject.active = menuActive;
+		bgMain02Renderer.gameObject.active = menuActive;
+		buttonStartRenderer.gameObject.active = menuActive;
+		// The store button exists only on desktop; elsewhere it stays hidden whatever menuActive
+		// says.
 		if (devicePlatform == PLATFORM_DESKTOP) {
-			buttonStoreRenderer.gameObject.active = b1;
+			buttonStoreRenderer.gameObject.active = menuActive;
 		} else {
 			buttonStoreRenderer.gameObject.active = false;
 		}
@@ -345,111 +346,111 @@ public partial class LoopHandler : MonoBehaviour {
 		if (devicePlatform == PLATFORM_ANDROID && isSamsungVersion) { // Hidden in the Samsung version
 			buttonMoreGamesRenderer.gameObject.active = false;
 		} else {
-			buttonMoreGamesRenderer.gameObject.active = b1;
+			buttonMoreGamesRenderer.gameObject.active = menuActive;
 		}
-		buttonOptionsRenderer.gameObject.active = b1;
+		buttonOptionsRenderer.gameObject.active = menuActive;
 		if (devicePlatform == PLATFORM_ANDROID && isSamsungVersion) { // Hidden in the Samsung version
 			buttonSocialCometRenderer.gameObject.active = false;
 		} else {
-			buttonSocialCometRenderer.gameObject.active = b1;
+			buttonSocialCometRenderer.gameObject.active = menuActive;
 		}
-		buttonSocialGamingRenderer.gameObject.active = b1;
+		buttonSocialGamingRenderer.gameObject.active = menuActive;
 		if (devicePlatform == PLATFORM_ANDROID && isSamsungVersion) { // Hidden in the Samsung version
 			buttonSocialTwitterRenderer.gameObject.active = false;
 		} else {
-			buttonSocialTwitterRenderer.gameObject.active = b1;
+			buttonSocialTwitterRenderer.gameObject.active = menuActive;
 		}
 		if (devicePlatform == PLATFORM_ANDROID && isSamsungVersion) { // Hidden in the Samsung version
 			buttonSocialFacebookRenderer.gameObject.active = false;
 		} else {
-			buttonSocialFacebookRenderer.gameObject.active = b1;
+			buttonSocialFacebookRenderer.gameObject.active = menuActive;
 		}
 		if (devicePlatform != PLATFORM_IOS) {
-			buttonQuitRenderer.gameObject.active = b1;
+			buttonQuitRenderer.gameObject.active = menuActive;
 		} else {
 			buttonQuitRenderer.gameObject.active = false;
 		}
-		buttonBack1Renderer.gameObject.active = b1;
-		buttonBack2Renderer.gameObject.active = b1;
-		buttonBack3Renderer.gameObject.active = b1;
+		buttonBack1Renderer.gameObject.active = menuActive;
+		buttonBack2Renderer.gameObject.active = menuActive;
+		buttonBack3Renderer.gameObject.active = menuActive;
 		// Only desktop shows the fourth back button; other platforms keep it hidden.
 		if (devicePlatform == PLATFORM_DESKTOP) {
-			buttonBack4Renderer.gameObject.active = b1;
+			buttonBack4Renderer.gameObject.active = menuActive;
 		} else {
 			buttonBack4Renderer.gameObject.active = false;
 		}
-		buttonClearRenderer.gameObject.active = b1;
-		buttonHowToRenderer.gameObject.active = b1;
-		buttonMusicRenderer.gameObject.active = b1;
-		buttonSoundRenderer.gameObject.active = b1;
-		buttonWorldSnapRenderer.gameObject.active = b1;
-		buttonArrowRXRenderer.gameObject.active = b1;
-		buttonArrowLXRenderer.gameObject.active = b1;
-		buttonStage01Renderer.gameObject.active = b1;
-		buttonStage02Renderer.gameObject.active = b1;
-		buttonStage03Renderer.gameObject.active = b1;
-		buttonStage04Renderer.gameObject.active = b1;
-		buttonStage05Renderer.gameObject.active = b1;
-		buttonStage06Renderer.gameObject.active = b1;
-		buttonStage07Renderer.gameObject.active = b1;
-		buttonStage08Renderer.gameObject.active = b1;
-		textWorldName.gameObject.active = b1;
-		textWorldNumber.gameObject.active = b1;
-		textWorldStarsCollected.gameObject.active = b1;
-		textStages.gameObject.active = b1;
-		textStageNumber01.gameObject.active = b1;
-		textStageNumber02.gameObject.active = b1;
-		textStageNumber03.gameObject.active = b1;
-		textStageNumber04.gameObject.active = b1;
-		textStageNumber05.gameObject.active = b1;
-		textStageNumber06.gameObject.active = b1;
-		textStageNumber07.gameObject.active = b1;
-		textStageNumber08.gameObject.active = b1;
-		textCreditsCode.gameObject.active = b1;
-		textCreditsCoder1.gameObject.active = b1;
-		textCreditsCoder2.gameObject.active = b1;
-		textCreditsGraphics.gameObject.active = b1;
-		textCreditsArtist1.gameObject.active = b1;
-		textCreditsMusic.gameObject.active = b1;
-		textCreditsMusician1.gameObject.active = b1;
-		textCreditsMusician2.gameObject.active = b1;
-		textCreditsSpecialThx.gameObject.active = b1;
-		textCreditsThx1.gameObject.active = b1;
-		textCreditsThx2.gameObject.active = b1;
-		textGameVersion.gameObject.active = b1;
+		buttonClearRenderer.gameObject.active = menuActive;
+		buttonHowToRenderer.gameObject.active = menuActive;
+		buttonMusicRenderer.gameObject.active = menuActive;
+		buttonSoundRenderer.gameObject.active = menuActive;
+		buttonWorldSnapRenderer.gameObject.active = menuActive;
+		buttonArrowRXRenderer.gameObject.active = menuActive;
+		buttonArrowLXRenderer.gameObject.active = menuActive;
+		buttonStage01Renderer.gameObject.active = menuActive;
+		buttonStage02Renderer.gameObject.active = menuActive;
+		buttonStage03Renderer.gameObject.active = menuActive;
+		buttonStage04Renderer.gameObject.active = menuActive;
+		buttonStage05Renderer.gameObject.active = menuActive;
+		buttonStage06Renderer.gameObject.active = menuActive;
+		buttonStage07Renderer.gameObject.active = menuActive;
+		buttonStage08Renderer.gameObject.active = menuActive;
+		textWorldName.gameObject.active = menuActive;
+		textWorldNumber.gameObject.active = menuActive;
+		textWorldStarsCollected.gameObject.active = menuActive;
+		textStages.gameObject.active = menuActive;
+		textStageNumber01.gameObject.active = menuActive;
+		textStageNumber02.gameObject.active = menuActive;
+		textStageNumber03.gameObject.active = menuActive;
+		textStageNumber04.gameObject.active = menuActive;
+		textStageNumber05.gameObject.active = menuActive;
+		textStageNumber06.gameObject.active = menuActive;
+		textStageNumber07.gameObject.active = menuActive;
+		textStageNumber08.gameObject.active = menuActive;
+		textCreditsCode.gameObject.active = menuActive;
+		textCreditsCoder1.gameObject.active = menuActive;
+		textCreditsCoder2.gameObject.active = menuActive;
+		textCreditsGraphics.gameObject.active = menuActive;
+		textCreditsArtist1.gameObject.active = menuActive;
+		textCreditsMusic.gameObject.active = menuActive;
+		textCreditsMusician1.gameObject.active = menuActive;
+		textCreditsMusician2.gameObject.active = menuActive;
+		textCreditsSpecialThx.gameObject.active = menuActive;
+		textCreditsThx1.gameObject.active = menuActive;
+		textCreditsThx2.gameObject.active = menuActive;
+		textGameVersion.gameObject.active = menuActive;
 		
 		// Pause Display Activation
-		buttonMenuRenderer.gameObject.active = b2;
-		buttonResumeRenderer.gameObject.active = b2;
-		buttonResume2Renderer.gameObject.active = b2;
-		buttonRetryRenderer.gameObject.active = b2;
-		buttonNextStageRenderer.gameObject.active = b2;
-		buttonPauseRenderer.gameObject.active = b2;
-		eFrameInGameRenderer.gameObject.active = b2;
-		eStar1InGameRenderer.gameObject.active = b2;
-		eStar2InGameRenderer.gameObject.active = b2;
-		eStar3InGameRenderer.gameObject.active = b2;
-		// The cup follows b2 only on iOS, matching where its texture is loaded.
+		buttonMenuRenderer.gameObject.active = inGameActive;
+		buttonResumeRenderer.gameObject.active = inGameActive;
+		buttonResume2Renderer.gameObject.active = inGameActive;
+		buttonRetryRenderer.gameObject.active = inGameActive;
+		buttonNextStageRenderer.gameObject.active = inGameActive;
+		buttonPauseRenderer.gameObject.active = inGameActive;
+		eFrameInGameRenderer.gameObject.active = inGameActive;
+		eStar1InGameRenderer.gameObject.active = inGameActive;
+		eStar2InGameRenderer.gameObject.active = inGameActive;
+		eStar3InGameRenderer.gameObject.active = inGameActive;
+		// The cup follows inGameActive only on iOS, matching where its texture is loaded.
 		if (devicePlatform == PLATFORM_IOS) {
-			eCupRenderer.gameObject.active = b2;
+			eCupRenderer.gameObject.active = inGameActive;
 		} else {
 			eCupRenderer.gameObject.active = false;
 		}
-		textPause.gameObject.active = b2;
-		textGameOver.gameObject.active = b2;
-		textStageClear.gameObject.active = b2;
-		textLevel.gameObject.active = b2;
-		textLevelCounter.gameObject.active = b2;
-		textCombo.gameObject.active = b2;
-		textCombo2.gameObject.active = b2;
-		textShootCounter.gameObject.active = b2;
-		textLoading.gameObject.active = b2;
-		textStatEnergyAbsorb.gameObject.active = b2;
-		textStatMaxCombo.gameObject.active = b2;
-		textStatMaxHit.gameObject.active = b2;
+		textPause.gameObject.active = inGameActive;
+		textGameOver.gameObject.active = inGameActive;
+		textStageClear.gameObject.active = inGameActive;
+		textLevel.gameObject.active = inGameActive;
+		textLevelCounter.gameObject.active = inGameActive;
+		textCombo.gameObject.active = inGameActive;
+		textCombo2.gameObject.active = inGameActive;
+		textShootCounter.gameObject.active = inGameActive;
+		textLoading.gameObject.active = inGameActive;
+		textStatEnergyAbsorb.gameObject.active = inGameActive;
+		textStatMaxCombo.gameObject.active = inGameActive;
+		textStatMaxHit.gameObject.active = inGameActive;
 		// The unlocked achievement text is shown only on iOS; elsewhere it is always hidden.
 		if (devicePlatform == PLATFORM_IOS) {
-			textCurrentUnlockedAchievement.gameObject.active = b2;
+			textCurrentUnlockedAchievement.gameObject.active = inGameActive;
 		} else {
 			textCurrentUnlockedAchievement.gameObject.active = false;
 		}

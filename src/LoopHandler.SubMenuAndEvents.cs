@@ -172,23 +172,23 @@ public partial class LoopHandler : MonoBehaviour {
 						if (ScoreHandler.numStars > LoopHandler.stagesStarsCollectedList[StageHandler.currentStage - 1]) {
 							LoopHandler.stagesStarsCollectedList[StageHandler.currentStage - 1] = ScoreHandler.numStars;
 							PlayerPrefs.SetInt("stage" + StageHandler.currentStage + "-stars", ScoreHandler.numStars);
-							// num is the index of the world's first stage, (world - 1) * 8.
+							// The world's first stage is at index (world - 1) * 8.
 							// Example: world 3 starts at 16 and sums indices 16..23.
-							int num = 0;
+							int firstStageIndex = 0;
 							if (StageHandler.currentWorld == 1)
-								num = 0;
+								firstStageIndex = 0;
 							else if (StageHandler.currentWorld == 2)
-								num = 8;
+								firstStageIndex = 8;
 							else if (StageHandler.currentWorld == 3)
-								num = 16;
+								firstStageIndex = 16;
 							else if (StageHandler.currentWorld == 4)
-								num = 24;
+								firstStageIndex = 24;
 							else if (StageHandler.currentWorld == 5)
-								num = 32;
+								firstStageIndex = 32;
 							else if (StageHandler.currentWorld == 6)
-								num = 40;
-							int num2 = LoopHandler.stagesStarsCollectedList[num] + LoopHandler.stagesStarsCollectedList[num + 1] + LoopHandler.stagesStarsCollectedList[num + 2] + LoopHandler.stagesStarsCollectedList[num + 3] + LoopHandler.stagesStarsCollectedList[num + 4] + LoopHandler.stagesStarsCollectedList[num + 5] + LoopHandler.stagesStarsCollectedList[num + 6] + LoopHandler.stagesStarsCollectedList[num + 7];
-							LoopHandler.worldsStarsCollectedList[StageHandler.currentWorld - 1] = num2;
+								firstStageIndex = 40;
+							int worldStars = LoopHandler.stagesStarsCollectedList[firstStageIndex] + LoopHandler.stagesStarsCollectedList[firstStageIndex + 1] + LoopHandler.stagesStarsCollectedList[firstStageIndex + 2] + LoopHandler.stagesStarsCollectedList[firstStageIndex + 3] + LoopHandler.stagesStarsCollectedList[firstStageIndex + 4] + LoopHandler.stagesStarsCollectedList[firstStageIndex + 5] + LoopHandler.stagesStarsCollectedList[firstStageIndex + 6] + LoopHandler.stagesStarsCollectedList[firstStageIndex + 7];
+							LoopHandler.worldsStarsCollectedList[StageHandler.currentWorld - 1] = worldStars;
 						}
 					}
 					// Set on every outcome, but textStageClear is only enabled for stage clear.

@@ -10,7 +10,6 @@ public partial class LoopHandler : MonoBehaviour {
     /// it, and loopPrevState records where we came from.
     /// </summary>
     public virtual void Update() {
-        LoopHandler self = this;
         // This is scaled time, so it is 0 while Time.timeScale is 0. Every fade below stalls
         // during a pause until the scale is set back to 1.
         float dt = Time.deltaTime;
@@ -182,7 +181,7 @@ public partial class LoopHandler : MonoBehaviour {
 						// The renderer starting disabled marks the first frame. Menu assets and
 						// the camera are set up once, and the logo starts fully transparent.
 						if(!eLogoRenderer.enabled) {
-							self.LoadMenuAssets();
+							LoadMenuAssets();
 							camScript.Init(false);
 							eLogoRenderer.enabled = true;
 							Color eLogoRendererColor01 = eLogoRenderer.material.color;
@@ -258,7 +257,7 @@ public partial class LoopHandler : MonoBehaviour {
 						// screens the title is enabled at once.
 						if(loopPrevState == PAUSE_STATE || loopPrevState == GAMEOVER_STATE || loopPrevState == STAGECLEAR_STATE) {
 							textLoading.enabled = false;
-							self.ActivateUI(true, false);
+							ActivateUI(true, false);
 							Color bgBlackRendererColor01 = bgBlackRenderer.material.color;
 							bgBlackRendererColor01.a = bgBlackRenderer.material.color.a - dt * 0.5f;
 							bgBlackRenderer.material.color = bgBlackRendererColor01;
@@ -586,7 +585,7 @@ public partial class LoopHandler : MonoBehaviour {
                                 else if (devicePlatform == PLATFORM_IOS) {
                                 }
                                 else if (devicePlatform == PLATFORM_DESKTOP) {
-                                    self.ClearUserData();
+                                    ClearUserData();
                                 }
                             }
                         }
@@ -659,8 +658,8 @@ public partial class LoopHandler : MonoBehaviour {
 						else buttonArrowLXScript.Clear();
 						if(currentWorldSnapshot < worldsSnapTexList.Length - 1) buttonArrowRXScript.Init();
 						else buttonArrowRXScript.Clear();
-						self.UpdateMenuUIWorldsPadlock();
-						self.UpdateMenuUIWorldsStarsCollected();
+						UpdateMenuUIWorldsPadlock();
+						UpdateMenuUIWorldsStarsCollected();
 						// On Android each entry to world select may prompt for a store review,
 						// except in the Amazon and Samsung builds and when offline.
 						if(devicePlatform == PLATFORM_ANDROID) {
@@ -717,8 +716,8 @@ public partial class LoopHandler : MonoBehaviour {
 								// The snapshot texture, padlock and star count must follow the
 								// index change. The caption texts below cover indexes 0 to 5 only.
 								buttonWorldSnapRenderer.material.mainTexture = worldsSnapTexList[currentWorldSnapshot];
-								self.UpdateMenuUIWorldsPadlock();
-								self.UpdateMenuUIWorldsStarsCollected();
+								UpdateMenuUIWorldsPadlock();
+								UpdateMenuUIWorldsStarsCollected();
 								if(currentWorldSnapshot == 0) {
 									textWorldNumber.text = "World-1";
 									textWorldName.text = "Dark Hills";
@@ -759,8 +758,8 @@ public partial class LoopHandler : MonoBehaviour {
 									}
 								}
 								buttonWorldSnapRenderer.material.mainTexture = worldsSnapTexList[currentWorldSnapshot];
-								self.UpdateMenuUIWorldsPadlock();
-								self.UpdateMenuUIWorldsStarsCollected();
+								UpdateMenuUIWorldsPadlock();
+								UpdateMenuUIWorldsStarsCollected();
 								if(currentWorldSnapshot == 0) {
 									textWorldNumber.text = "World-1";
 									textWorldName.text = "Dark Hills";
@@ -810,7 +809,7 @@ public partial class LoopHandler : MonoBehaviour {
 							// world 1. The stage button labels are refreshed for that world before
 							// the stage screen is shown.
 							StageHandler.currentWorld = currentWorldSnapshot + 1;
-							self.UpdateMenuUIStagesNumbers();
+							UpdateMenuUIStagesNumbers();
 						}
 						loopSubState = ENTER_STATE;
 						loopPrevState = WORLDS_STATE;
@@ -827,12 +826,12 @@ public partial class LoopHandler : MonoBehaviour {
 					case ENTER_STATE:
 						// Lock and star displays are rebuilt on each entry, so results from the
 						// last played stage are shown.
-						self.UpdateMenuUIStagesUnlocked();
-						self.UpdateMenuUIStagesStars();
+						UpdateMenuUIStagesUnlocked();
+						UpdateMenuUIStagesStars();
 						// When connected, local progress is aligned with the gaming service each
 						// time this screen opens.
 						if(SocialGaming.state == SocialGaming.CONNECTED)
-							self.AlignSocialGamingData();
+							AlignSocialGamingData();
 						loopSubState = UPDATE_STATE;
 						break;
 					// update state
@@ -954,7 +953,7 @@ public partial class LoopHandler : MonoBehaviour {
 								bgBlackRendererColor06.a = 1;
 								bgBlackRenderer.material.color = bgBlackRendererColor06;
 								textLoading.enabled = true;
-								self.ActivateUI(false, true);
+								ActivateUI(false, true);
 								shootingStarGeneratorScript.Clear();
 								loopSubState = EXIT_STATE;
 							}
@@ -973,10 +972,10 @@ public partial class LoopHandler : MonoBehaviour {
 							loopMainState = INGAME_STATE;
 							buttonArrowLXScript.Clear();
 							buttonArrowRXScript.Clear();
-							self.UnloadMenuAssets();
+							UnloadMenuAssets();
 							Resources.UnloadUnusedAssets();
 							System.GC.Collect();
-							self.LoadInGameAssets();
+							LoadInGameAssets();
 						}
 						loopSubState = ENTER_STATE;
 						loopPrevState = STAGES_STATE;
@@ -1241,7 +1240,7 @@ public partial class LoopHandler : MonoBehaviour {
 					case ENTER_STATE:
 						// This waits until the sub-menu reports it is fully shown before stopping
 						// time and showing the banner.
-						if(self.ShowInGameSubMenu()) {
+						if(ShowInGameSubMenu()) {
 	                        gameInPause = true;
 	                        Time.timeScale = 0;
                             if(devicePlatform == PLATFORM_ANDROID && isBannerCreated) AdMobAndroid.hideBanner(false);
@@ -1296,7 +1295,7 @@ public partial class LoopHandler : MonoBehaviour {
 						// When the menu is hidden and the stage is still running, this is a plain
 						// resume and the game goes straight back to play. Otherwise the black
 						// overlay is enabled for the fade below.
-						if(self.HideInGameSubMenu()) {
+						if(HideInGameSubMenu()) {
 							needPauseState = false;
 							if(StageHandler.stageState == StageHandler.UPDATING) {
 								if(loopNewState == INGAME_STATE) loopMainState = INGAME_STATE;
@@ -1338,10 +1337,10 @@ public partial class LoopHandler : MonoBehaviour {
 										camScript.Clear(false);
 										stageScript.ClearFinal(true);
                                         if(devicePlatform == PLATFORM_IOS || devicePlatform == PLATFORM_ANDROID) Screen.sleepTimeout = 1;
-										self.UnloadInGameAssets();
+										UnloadInGameAssets();
 										Resources.UnloadUnusedAssets();
 										System.GC.Collect();
-										self.LoadMenuAssets();
+										LoadMenuAssets();
 										AudioManager.PlayMusic(AudioManager.MENU_MUSIC);
 									}
 									else if(loopNewState == INGAME_STATE) {
@@ -1372,7 +1371,7 @@ public partial class LoopHandler : MonoBehaviour {
 					// enter state
 					case ENTER_STATE:
 						// Same show-then-stop-time step as pause.
-						if(self.ShowInGameSubMenu()) {
+						if(ShowInGameSubMenu()) {
 	                        gameInPause = true;
 	                        Time.timeScale = 0;
                             if(devicePlatform == PLATFORM_ANDROID && isBannerCreated) AdMobAndroid.hideBanner(false);
@@ -1410,7 +1409,7 @@ public partial class LoopHandler : MonoBehaviour {
 					case EXIT_STATE:
 						// Game over never returns to a running stage. Once the menu is hidden, the
 						// flag is cleared and the black fade begins.
-						if(self.HideInGameSubMenu()) {
+						if(HideInGameSubMenu()) {
 							needGameoverState = false;
 							bgBlackRenderer.enabled = true;
 						}
@@ -1436,10 +1435,10 @@ public partial class LoopHandler : MonoBehaviour {
 										camScript.Clear(false);
 										stageScript.ClearFinal(true);
                                         if(devicePlatform == PLATFORM_IOS || devicePlatform == PLATFORM_ANDROID) Screen.sleepTimeout = 1;
-										self.UnloadInGameAssets();
+										UnloadInGameAssets();
 										Resources.UnloadUnusedAssets();
 										System.GC.Collect();
-										self.LoadMenuAssets();
+										LoadMenuAssets();
 										AudioManager.PlayMusic(AudioManager.MENU_MUSIC);
 									}
 									else if(loopNewState == INGAME_STATE) {
@@ -1466,7 +1465,7 @@ public partial class LoopHandler : MonoBehaviour {
 				switch (loopSubState) {
 					// enter state
 					case ENTER_STATE:
-						if(self.ShowInGameSubMenu()) {
+						if(ShowInGameSubMenu()) {
 	                        gameInPause = true;
 	                        Time.timeScale = 0;
                             if(devicePlatform == PLATFORM_ANDROID && isBannerCreated) AdMobAndroid.hideBanner(false);
@@ -1519,7 +1518,7 @@ public partial class LoopHandler : MonoBehaviour {
 					case EXIT_STATE:
 						// Once the menu is hidden, both stage-clear flags are reset so a later
 						// stage starts clean.
-						if(self.HideInGameSubMenu()) {
+						if(HideInGameSubMenu()) {
 							needStageclearState = false;
 							isNextStageAvailable = false;
 							bgBlackRenderer.enabled = true;
@@ -1546,10 +1545,10 @@ public partial class LoopHandler : MonoBehaviour {
 										camScript.Clear(false);
 										stageScript.ClearFinal(true);
                                         if(devicePlatform == PLATFORM_IOS || devicePlatform == PLATFORM_ANDROID) Screen.sleepTimeout = 1;
-										self.UnloadInGameAssets();
+										UnloadInGameAssets();
 										Resources.UnloadUnusedAssets();
 										System.GC.Collect();
-										self.LoadMenuAssets();
+										LoadMenuAssets();
 										AudioManager.PlayMusic(AudioManager.MENU_MUSIC);
 									}
 									else if(loopNewState == INGAME_STATE) {

@@ -378,7 +378,7 @@ public partial class LoopHandler : MonoBehaviour
         // Allocates 2048 blocks of 1024 bytes, about 2 MB, and drops the only reference so all of
         // it becomes collectable together before unused assets are unloaded.
         var nullArray = new object[2048];
-        for (int cnt00 = 0; cnt00 < 2048; cnt00++) nullArray[cnt00] = new byte[1024];
+        for (int i = 0; i < 2048; i++) nullArray[i] = new byte[1024];
         nullArray = null;
 
         UnloadUnusedGameAssets();
