@@ -58,7 +58,7 @@ public class CannonHandler : MonoBehaviour {
 
 	private static string[] COMET_NAMES = { "Red", "Blue", "Green", "Purple", "Yellow", "Super" };
 	private Color[] cometColors = { new Color(1, 0, 0), new Color(0, 0, 1), new Color(0, 1, 0), new Color(0.6f, 0, 1), new Color(1, 1, 0), new Color(1, 1, 1) };
-	private Transform[] cometPrefabList = new Transform[6];
+	private Transform[] cometPrefabList = new Transform[COMET_NAMES.Length];
 	private int currentColor;
 	private bool aiming;
 	private Vector3 targetPoint;
@@ -109,9 +109,9 @@ public class CannonHandler : MonoBehaviour {
 		if (GeneratorHandler.generatorState != GeneratorHandler.LIVE) return;
 
 		// Hint 1 tells how to shoot, the first time the cannon is ready.
-		if (LoopHandler.enableHowToPlay != 0 && LoopHandler.howToTextsNeededList[0] == 0) {
+		if (LoopHandler.enableHowToPlay != 0 && LoopHandler.howToTextsNeededList[0] == HowToManager.NOT_SHOWN) {
 			LoopHandler.needHowToPlayPause = true;
-			LoopHandler.howToTextsNeededList[0] = 1;
+			LoopHandler.howToTextsNeededList[0] = HowToManager.REQUESTED;
 			PlayerPrefs.SetInt("howTo1-show", LoopHandler.howToTextsNeededList[0]);
 			return;
 		}

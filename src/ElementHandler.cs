@@ -262,9 +262,9 @@ public class ElementHandler: MonoBehaviour
 			// shown only if how-to-play is enabled and this hint has not been marked shown.
 			// Marking it 1 and saving it as "howTo9-show" keeps it to one showing, even across
 			// sessions.
-			if(howToTextNum != -1 && LoopHandler.enableHowToPlay != 0 && LoopHandler.howToTextsNeededList[howToTextNum-1] == 0){
+			if(howToTextNum != -1 && LoopHandler.enableHowToPlay != 0 && LoopHandler.howToTextsNeededList[howToTextNum-1] == HowToManager.NOT_SHOWN){
 				LoopHandler.needHowToPlayPause = true;
-				LoopHandler.howToTextsNeededList[howToTextNum-1] = 1;
+				LoopHandler.howToTextsNeededList[howToTextNum-1] = HowToManager.REQUESTED;
 				
 				PlayerPrefs.SetInt("howTo" + howToTextNum + "-show", LoopHandler.howToTextsNeededList[howToTextNum-1]);
 			}

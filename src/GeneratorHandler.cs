@@ -91,9 +91,9 @@ public class GeneratorHandler : MonoBehaviour {
 	/// cannon orders them.
 	/// </summary>
 	private static string[] COLOR_NAMES = { "Red", "Blue", "Green", "Purple", "Yellow" };
-	private Transform[] stdEnergyList = new Transform[5];
-	private Transform[] kingEnergyList = new Transform[5];
-	private Transform[] balloonEnergyList = new Transform[5];
+	private Transform[] stdEnergyList = new Transform[COLOR_NAMES.Length];
+	private Transform[] kingEnergyList = new Transform[COLOR_NAMES.Length];
+	private Transform[] balloonEnergyList = new Transform[COLOR_NAMES.Length];
 	/// <summary>
 	/// Prefabs of the one-colour kinds, by kind.
 	/// </summary>

@@ -557,16 +557,16 @@ public partial class LoopHandler : MonoBehaviour {
 									enableHowToPlay = 0;
 									buttonHowToRenderer.material.mainTexture = buttonHowToOffTex;
 									for(int i = 0; i < howToTextsNeededList.Length; i++) {
-										howToTextsNeededList[i] = 2;
-										PlayerPrefs.SetInt("howTo" + (i + 1) + "-show", 2);
+										howToTextsNeededList[i] = HowToManager.SHOWN;
+										PlayerPrefs.SetInt("howTo" + (i + 1) + "-show", HowToManager.SHOWN);
 									}
 								}
 								else {
 									enableHowToPlay = 1;
 									buttonHowToRenderer.material.mainTexture = buttonHowToOnTex;
 									for(int i = 0; i < howToTextsNeededList.Length; i++) {
-										howToTextsNeededList[i] = 0;
-										PlayerPrefs.SetInt("howTo" + (i + 1) + "-show", 0);
+										howToTextsNeededList[i] = HowToManager.NOT_SHOWN;
+										PlayerPrefs.SetInt("howTo" + (i + 1) + "-show", HowToManager.NOT_SHOWN);
 									}
 								}
                                 buttonHowToScript.buttonPressed();
@@ -1005,7 +1005,7 @@ public partial class LoopHandler : MonoBehaviour {
 							// never equal a real count, so the first update always redraws it.
 							textShootCounter.text = "x 0";
 							textShootCounter.material.color = new Color(1, 0, 0);
-							textShootCounter.transform.localScale = new Vector3(0.24f, 0.16f, 1);
+							textShootCounter.transform.localScale = new Vector3(TextShootCounterHandler.START_X_SCALE, TextShootCounterHandler.START_Y_SCALE, 1);
 							lastShootCounterValue = -1;
 							// texts or buttons active or not
 							textLevel.enabled = true;

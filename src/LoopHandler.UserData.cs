@@ -16,16 +16,16 @@ public partial class LoopHandler : MonoBehaviour
 		enableSound = PlayerPrefs.GetInt("soundOn", 1);
 		
 		i = 0;
-		howToTextsNeededList = new int[17];
+		howToTextsNeededList = new int[HowToManager.HINTS_COUNT];
 		for (i = 0; i < howToTextsNeededList.Length; i++)
 		{
-			howToTextsNeededList[i] = PlayerPrefs.GetInt("howTo" + (i+1) + "-show", 0);
-			if (howToTextsNeededList[i] == 1)
-				howToTextsNeededList[i] = 0;
+			howToTextsNeededList[i] = PlayerPrefs.GetInt("howTo" + (i+1) + "-show", HowToManager.NOT_SHOWN);
+			if (howToTextsNeededList[i] == HowToManager.REQUESTED)
+				howToTextsNeededList[i] = HowToManager.NOT_SHOWN;
 		}
 		
 		i = 0;
-		stagesUnlockedList = new int[48];
+		stagesUnlockedList = new int[StageHandler.STAGES_COUNT];
 		for (i = 0; i < stagesUnlockedList.Length; i++)
 		{
 			stagesUnlockedList[i] = PlayerPrefs.GetInt("stage" + (i+1) + "-unlock", 0);
@@ -50,7 +50,7 @@ public partial class LoopHandler : MonoBehaviour
 		}
 		
 		i = 0;
-		stagesStarsCollectedList = new int[48];
+		stagesStarsCollectedList = new int[StageHandler.STAGES_COUNT];
 		for (i = 0; i < stagesStarsCollectedList.Length; i++)
 			stagesStarsCollectedList[i] = PlayerPrefs.GetInt("stage" + (i+1) + "-stars", 0);
 		

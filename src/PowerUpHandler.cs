@@ -67,9 +67,9 @@ public class PowerUpHandler : MonoBehaviour {
 			// How-to index is 1-based in the PlayerPrefs key and 0-based in the list. Each hint is
 			// shown only once, because it is marked as seen before the pause.
 			if (howToShow != -1 && LoopHandler.enableHowToPlay != 0)
-				if (LoopHandler.howToTextsNeededList[howToShow-1] == 0) {
+				if (LoopHandler.howToTextsNeededList[howToShow-1] == HowToManager.NOT_SHOWN) {
 					LoopHandler.needHowToPlayPause = true;
-					LoopHandler.howToTextsNeededList[howToShow-1] = 1;
+					LoopHandler.howToTextsNeededList[howToShow-1] = HowToManager.REQUESTED;
 					PlayerPrefs.SetInt("howTo" + howToShow + "-show", LoopHandler.howToTextsNeededList[howToShow-1]);
 				}
 		} else if (this.powerUpState == PowerUpHandler.LIVE) {
