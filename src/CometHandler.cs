@@ -185,28 +185,7 @@ public class CometHandler : MonoBehaviour {
 				
 				scaleVector.x = scaleVector.y = scaleVector.z = cometSize;
 				
-				Vector3 tempVector = cometTransform.localScale;
-				
-				float tempFloat;
-				tempFloat = cometSize;
-				
-				tempVector.z = tempFloat;
-				
-				cometTransform.localScale = tempVector;
-				
-				tempFloat = cometSize;
-				
-				tempVector = cometTransform.localScale;
-
-				tempVector.y = tempFloat;
-				
-				cometTransform.localScale = tempVector;
-				
-				tempVector = cometTransform.localScale;
-	
-				tempVector.x = tempFloat;
-				
-				cometTransform.localScale = tempVector;
+				cometTransform.localScale = scaleVector;
 				
 				cometState = LIVE;
 				
@@ -304,7 +283,7 @@ public class CometHandler : MonoBehaviour {
 			
 			float orientedAngle;
 			
-			float oldComsetRightX;
+			float oldCometRightX;
 			
 			// ET1/ET2 are elements. Every other tag is checked against the screen borders below.
 			if (other.CompareTag("ET1") || other.CompareTag("ET2")) {
@@ -880,7 +859,7 @@ public class CometHandler : MonoBehaviour {
 						
 						// The old horizontal sign is saved so the visual flip only happens when
 						// the deflector turns the comet across the vertical.
-						oldComsetRightX = -cometTransform.right.x;
+						oldCometRightX = -cometTransform.right.x;
 						
 						// Turns the heading onto the deflector's up vector. The comet keeps flying
 						// and the deflector is used up.
@@ -890,7 +869,7 @@ public class CometHandler : MonoBehaviour {
 						
 						tempET.Clear(false);
 						
-						if (Mathf.Sign(-cometTransform.right.x) != Mathf.Sign(oldComsetRightX)) rotationTransform.Rotate(0,180,180);
+						if (Mathf.Sign(-cometTransform.right.x) != Mathf.Sign(oldCometRightX)) rotationTransform.Rotate(0,180,180);
 						
 						ScoreHandler.ComputeScore(ElementHandler.ET2_SCORE, false, false);
 						
@@ -900,19 +879,19 @@ public class CometHandler : MonoBehaviour {
 						
 						// The position and rotation are read after tempET.Clear, so they must
 						// still be valid once the element starts clearing.
-						Transform es = tempET.transform;
+						Transform elementTransform = tempET.transform;
 						
 						tempET.Clear(false);
 					
 						Clear(false);
 						
-						Transform qetTransform = (Transform)Instantiate(cometQuartetPrefab, es.position, es.rotation);
+						Transform quartetTransform = (Transform)Instantiate(cometQuartetPrefab, elementTransform.position, elementTransform.rotation);
 						
 						// A multiplied comet attaches its quartet to its grandparent instead of
 						// its parent.
-						if (moltiplicatedComet) qetTransform.parent = cometTransform.parent.parent;
+						if (moltiplicatedComet) quartetTransform.parent = cometTransform.parent.parent;
 						
-						else qetTransform.parent = cometTransform.parent;
+						else quartetTransform.parent = cometTransform.parent;
 						
 						ScoreHandler.ComputeScore(ElementHandler.ET2_SCORE, false, false);
 						
