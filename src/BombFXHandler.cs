@@ -29,7 +29,6 @@ public class BombFXHandler : MonoBehaviour
             return;
         }
         var elapsed = Time.deltaTime;
-        float scaleTmp = default(float);
         if(bombFXState == LIVE)
             {
             // At scale 4 the collider is removed, so elements are cleared and scored only while
@@ -43,8 +42,7 @@ public class BombFXHandler : MonoBehaviour
             }
             else
             {
-                scaleTmp = (elapsed * SCALE_SPEED);
-                scaleVector.x += scaleTmp;
+                scaleVector.x += elapsed * SCALE_SPEED;
                 scaleVector.y = scaleVector.z = scaleVector.x;
                 bombFXTransform.localScale = scaleVector;
             }
@@ -53,8 +51,7 @@ public class BombFXHandler : MonoBehaviour
         {
             if(bombFXState == ZOMBIE)
                 {
-                scaleTmp = (elapsed * SCALE_SPEED);
-                scaleVector.x -= scaleTmp;
+                scaleVector.x -= elapsed * SCALE_SPEED;
                 scaleVector.y = scaleVector.z = scaleVector.x;
                 bombFXTransform.localScale = scaleVector;
                 // The clamp runs after localScale has been applied, so one frame can show a
@@ -67,9 +64,8 @@ public class BombFXHandler : MonoBehaviour
                 // and the object is destroyed after that even if the scale reached 0 sooner.
                 if(bombFXRenderer.material.color.a > 0)
                     {
-                    var newAlpha = bombFXRenderer.material.color.a - elapsed;
                     var newColor = bombFXRenderer.material.color;
-                    newColor.a = newAlpha;
+                    newColor.a = bombFXRenderer.material.color.a - elapsed;
                     bombFXRenderer.material.color = newColor;
                 }
                 else
@@ -82,7 +78,7 @@ public class BombFXHandler : MonoBehaviour
             }
         }
         // The blast spins at 200 degrees per second in every state except pause.
-        bombFXTransform.Rotate(0, 0, (elapsed * 200));
+        bombFXTransform.Rotate(0, 0, elapsed * 200);
     }
     
     /// <summary>
@@ -113,7 +109,7 @@ public class BombFXHandler : MonoBehaviour
                 {
                 if(other.CompareTag("ET1") || other.CompareTag("ET2"))
                     {
-                    var elementHandler = ((ElementHandler)other.gameObject.GetComponent(typeof(ElementHandler)));
+                    var elementHandler = (ElementHandler)other.gameObject.GetComponent(typeof(ElementHandler));
                     // Elements still in their BORN state, and those already cleared, are left
                     // untouched and not scored.
                     if(elementHandler.elementState == ElementHandler.BORN || elementHandler.elementState == ElementHandler.ZOMBIE)

@@ -337,32 +337,28 @@ public class ElementHandler: MonoBehaviour
 					// Alpha drops 1 per second until it is at or below 0.3, then is pinned to 0.3
 					// so the ghost never fully vanishes.
 					if(elementRenderer.material.color.a >  0.3F) {
-						float auxA = elementRenderer.material.color.a - elapsedTime;
-						Color auxC = elementRenderer.material.color;
-						auxC.a = auxA;
-						elementRenderer.material.color = auxC;
+						Color color = elementRenderer.material.color;
+						color.a = elementRenderer.material.color.a - elapsedTime;
+						elementRenderer.material.color = color;
 					}
 					else if(elementRenderer.material.color.a != 0.3F){
-						float auxA = 0.3F;
-						Color auxC = elementRenderer.material.color;
-						auxC.a = auxA;
-						elementRenderer.material.color = auxC;
+						Color color = elementRenderer.material.color;
+						color.a = 0.3F;
+						elementRenderer.material.color = color;
 					}
 				}
 				else if(!disappear) {
 					// Alpha rises 1 per second back to 1. Any overshoot is left until the next
 					// check.
 					if(elementRenderer.material.color.a < 1.0F) {
-						float auxA = elementRenderer.material.color.a + elapsedTime;
-						Color auxC = elementRenderer.material.color;
-						auxC.a = auxA;
-						elementRenderer.material.color = auxC;
+						Color color = elementRenderer.material.color;
+						color.a = elementRenderer.material.color.a + elapsedTime;
+						elementRenderer.material.color = color;
 					}
 					else if(elementRenderer.material.color.a != 1.0F){
-						float auxA = 1.0F;
-						Color auxC = elementRenderer.material.color;
-						auxC.a = auxA;
-						elementRenderer.material.color = auxC;
+						Color color = elementRenderer.material.color;
+						color.a = 1.0F;
+						elementRenderer.material.color = color;
 					}
 				}
 			}
@@ -473,11 +469,9 @@ public class ElementHandler: MonoBehaviour
 		else if(elementState == ZOMBIE) {
 			// The fade takes about 1 s from full alpha. Once alpha is 0 or below, the object is
 			// destroyed outright.
-			float auxA = elementRenderer.material.color.a - elapsedTime;
-			
-			Color auxC = elementRenderer.material.color;
-			auxC.a = auxA;
-			elementRenderer.material.color = auxC;
+			Color color = elementRenderer.material.color;
+			color.a = elementRenderer.material.color.a - elapsedTime;
+			elementRenderer.material.color = color;
 			
 			if(elementRenderer.material.color.a <= 0 ) Clear(true);
 			

@@ -35,43 +35,37 @@ public virtual void Update () {
 if(LoopHandler.gameInPause)
 return;
 
-float dTime;
-dTime = Time.deltaTime;
+float dTime = Time.deltaTime;
 
-float aux;
-Color aux2;
+Color color;
 if(iceFXState == BORN) {
 // Alpha may pass 1 by one frame's step, so it is clamped to exactly 1 before the state moves to
 // LIVE.
 if(!(iceFXRenderer.material.color.a < 1)) {
-aux = 1;
-aux2 = iceFXRenderer.material.color;
-aux2.a = aux;
+color = iceFXRenderer.material.color;
+color.a = 1;
 
-iceFXRenderer.material.color = aux2;
+iceFXRenderer.material.color = color;
 iceFXState = LIVE;
 } else {
-aux = iceFXRenderer.material.color.a+dTime*ALPHA_SPEED;
-aux2 = iceFXRenderer.material.color;
-aux2.a = aux;
+color = iceFXRenderer.material.color;
+color.a = iceFXRenderer.material.color.a+dTime*ALPHA_SPEED;
 
-iceFXRenderer.material.color = aux2;
+iceFXRenderer.material.color = color;
 }
 } else if(iceFXState == LIVE) {
 // LIVE keeps easing down and holds at 0.5, so the overlay stays half visible until Clear is
 // called.
 if(!(iceFXRenderer.material.color.a > 0.5f)) {
-aux = 0.5f;
-aux2 = iceFXRenderer.material.color;
-aux2.a = aux;
+color = iceFXRenderer.material.color;
+color.a = 0.5f;
 
-iceFXRenderer.material.color = aux2;
+iceFXRenderer.material.color = color;
 } else {
-aux = iceFXRenderer.material.color.a-dTime*ALPHA_SPEED;
-aux2 = iceFXRenderer.material.color;
-aux2.a = aux;
+color = iceFXRenderer.material.color;
+color.a = iceFXRenderer.material.color.a-dTime*ALPHA_SPEED;
 
-iceFXRenderer.material.color = aux2;
+iceFXRenderer.material.color = color;
 }
 } else if (iceFXState == ZOMBIE) {
 // Hiding and disabling happen only after alpha reaches 0, so a fade started by Clear always
@@ -81,17 +75,15 @@ enabled = false;
 iceFXRenderer.enabled = false;
 iceFXState = NONE;
 
-aux = 0;
-aux2 = iceFXRenderer.material.color;
-aux2.a = aux;
+color = iceFXRenderer.material.color;
+color.a = 0;
 
-iceFXRenderer.material.color = aux2;
+iceFXRenderer.material.color = color;
 } else {
-aux = iceFXRenderer.material.color.a-dTime*ALPHA_SPEED;
-aux2 = iceFXRenderer.material.color;
-aux2.a = aux;
+color = iceFXRenderer.material.color;
+color.a = iceFXRenderer.material.color.a-dTime*ALPHA_SPEED;
 
-iceFXRenderer.material.color = aux2;
+iceFXRenderer.material.color = color;
 }
 }
 }

@@ -44,16 +44,14 @@ Destroy(GetComponent<Collider>());
 lfxTransform.localScale = scaleVector;
 laserFXState = ZOMBIE;
 } else {
-var aux = dTime*10*SCALE_SPEED;
-scaleVector.x = scaleVector.x+aux;
+scaleVector.x = scaleVector.x+dTime*10*SCALE_SPEED;
 lfxTransform.localScale = scaleVector;
 }
 } else if(laserFXState == ZOMBIE) {
 if(!(lfxRenderer.material.color.a <= 0)) {
-var x = lfxRenderer.material.color.a - dTime;
-var aux2 = lfxRenderer.material.color;
-aux2.a = x;
-lfxRenderer.material.color = aux2;
+var color = lfxRenderer.material.color;
+color.a = lfxRenderer.material.color.a - dTime;
+lfxRenderer.material.color = color;
 } else {
 if(!(lfxRenderer.material.color.a > 0))
 Clear(true);

@@ -51,8 +51,7 @@ gameoverLineRenderer = GetComponent<Renderer>();
 }
 
 public virtual void LoadInGameAssets () {
-Texture2D tex2d = (Texture2D)Resources.Load("Textures/UI_InGame/gameover_line_512");
-gameoverLineRenderer.material.mainTexture = tex2d;
+gameoverLineRenderer.material.mainTexture = (Texture2D)Resources.Load("Textures/UI_InGame/gameover_line_512");
 }
 
 public virtual void UnloadInGameAssets () {
@@ -70,10 +69,9 @@ warningZone = false;
 currentColor = normalColor;
 t = 0;
 
-float aux = 0;
-var aux2 = gameoverLineRenderer.material.color;
-aux2.a = aux;
-gameoverLineRenderer.material.color = aux2;
+var color = gameoverLineRenderer.material.color;
+color.a = 0;
+gameoverLineRenderer.material.color = color;
 }
 
 public virtual void Update () {
@@ -81,20 +79,16 @@ if(LoopHandler.gameInPause)
 return;
 
 var dTime = Time.deltaTime;
-float x;
-float aux;
-Color aux2;
+Color color;
 if(lineState == BORN) {
-x = gameoverLineRenderer.material.color.a+dTime;
-aux2 = gameoverLineRenderer.material.color;
-aux2.a = x;
-gameoverLineRenderer.material.color = aux2;
+color = gameoverLineRenderer.material.color;
+color.a = gameoverLineRenderer.material.color.a+dTime;
+gameoverLineRenderer.material.color = color;
 
 if(!(gameoverLineRenderer.material.color.a < 1)) {
-aux = 1;
-aux2 = gameoverLineRenderer.material.color;
-aux2.a = aux;
-gameoverLineRenderer.material.color = aux2;
+color = gameoverLineRenderer.material.color;
+color.a = 1;
+gameoverLineRenderer.material.color = color;
 
 lineState = LIVE;
 }
@@ -125,17 +119,15 @@ texOffset += dTime*currentSpeed;
 offsetVector.x = texOffset;
 gameoverLineRenderer.material.mainTextureOffset = offsetVector;
 } else if (lineState == ZOMBIE) {
-x = gameoverLineRenderer.material.color.a-dTime;
-aux2 = gameoverLineRenderer.material.color;
-aux2.a = x;
-gameoverLineRenderer.material.color = aux2;
+color = gameoverLineRenderer.material.color;
+color.a = gameoverLineRenderer.material.color.a-dTime;
+gameoverLineRenderer.material.color = color;
 
 if(!(gameoverLineRenderer.material.color.a > 0)) {
-aux = 0;
-aux2 = gameoverLineRenderer.material.color;
-aux2.a = aux;
+color = gameoverLineRenderer.material.color;
+color.a = 0;
 
-gameoverLineRenderer.material.color = aux2;
+gameoverLineRenderer.material.color = color;
 Clear(true);
 
 }
