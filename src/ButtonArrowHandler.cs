@@ -34,7 +34,6 @@ public class ButtonArrowHandler : MonoBehaviour
     {
         var elapsed = Time.deltaTime;
         float moveLimit = default(float);
-        float positionTmp = default(float);
         Vector3 toSet = default(Vector3);
         // In SLIDE_LEFT the arrow moves toward its pointing side at 1 unit per second, and in
         // SLIDE_RIGHT it moves back at 3 units per second. For a direction other than 0, the name
@@ -44,17 +43,15 @@ public class ButtonArrowHandler : MonoBehaviour
             if(slideDir == 0)
                 {
                 moveLimit = (eXPos - 0.15F);
-                positionTmp = (eTransform.position.x - elapsed);
                 toSet = eTransform.position;
-                toSet.x = positionTmp;
+                toSet.x = eTransform.position.x - elapsed;
                 eTransform.position = toSet;
                 // The position is snapped to the limit so that overshoot from a long frame does
                 // not add up over many cycles.
                 if(eTransform.position.x <= moveLimit)
                     {
-                    positionTmp = moveLimit;
                     toSet = eTransform.position;
-                    toSet.x = positionTmp;
+                    toSet.x = moveLimit;
                     eTransform.position = toSet;
                     slideAnimState = SLIDE_RIGHT;
                 }
@@ -62,15 +59,13 @@ public class ButtonArrowHandler : MonoBehaviour
             else
             {
                 moveLimit = (eXPos + 0.15F);
-                positionTmp = (eTransform.position.x + elapsed);
                 toSet = eTransform.position;
-                toSet.x = positionTmp;
+                toSet.x = eTransform.position.x + elapsed;
                 eTransform.position = toSet;
                 if(eTransform.position.x >= moveLimit)
                     {
-                    positionTmp = moveLimit;
                     toSet = eTransform.position;
-                    toSet.x = positionTmp;
+                    toSet.x = moveLimit;
                     eTransform.position = toSet;
                     slideAnimState = SLIDE_RIGHT;
                 }
@@ -83,15 +78,13 @@ public class ButtonArrowHandler : MonoBehaviour
                 if(slideDir == 0)
                     {
                     moveLimit = (eXPos + 0.15F);
-                    positionTmp = (eTransform.position.x + (elapsed * 3));
                     toSet = eTransform.position;
-                    toSet.x = positionTmp;
+                    toSet.x = eTransform.position.x + (elapsed * 3);
                     eTransform.position = toSet;
                     if(eTransform.position.x >= moveLimit)
                         {
-                        positionTmp = moveLimit;
                         toSet = eTransform.position;
-                        toSet.x = positionTmp;
+                        toSet.x = moveLimit;
                         eTransform.position = toSet;
                         slideAnimState = SLIDE_LEFT;
                     }
@@ -99,15 +92,13 @@ public class ButtonArrowHandler : MonoBehaviour
                 else
                 {
                     moveLimit = (eXPos - 0.15F);
-                    positionTmp = (eTransform.position.x - (elapsed * 3));
                     toSet = eTransform.position;
-                    toSet.x = positionTmp;
+                    toSet.x = eTransform.position.x - (elapsed * 3);
                     eTransform.position = toSet;
                     if(eTransform.position.x <= moveLimit)
                         {
-                        positionTmp = moveLimit;
                         toSet = eTransform.position;
-                        toSet.x = positionTmp;
+                        toSet.x = moveLimit;
                         eTransform.position = toSet;
                         slideAnimState = SLIDE_LEFT;
                     }
@@ -132,16 +123,14 @@ public class ButtonArrowHandler : MonoBehaviour
         }
         if(slideDir == 0)
             {
-            var positionTmp = (eXPos - 0.15F);
             var toSet = eTransform.position;
-            toSet.x = positionTmp;
+            toSet.x = eXPos - 0.15F;
             eTransform.position = toSet;
         }
         else
         {
-            var positionTmp = (eXPos + 0.15F);
             var toSet = eTransform.position;
-            toSet.x = positionTmp;
+            toSet.x = eXPos + 0.15F;
             eTransform.position = toSet;
         }
     }

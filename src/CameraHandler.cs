@@ -195,9 +195,8 @@ public class CameraHandler : MonoBehaviour
                     if (this.cameraTransform.position.y <= CameraHandler.SPLASH_POS.y)
                     {
                         this.camState = CameraHandler.IDLE;
-                        var tmpYPos = CameraHandler.SPLASH_POS.y;
                         var tmpCamPos = this.cameraTransform.position;
-                        tmpCamPos.y = tmpYPos;
+                        tmpCamPos.y = CameraHandler.SPLASH_POS.y;
                         this.cameraTransform.position = tmpCamPos;
                     }
                 }
@@ -228,9 +227,8 @@ public class CameraHandler : MonoBehaviour
                             if (this.cameraTransform.position.y <= CameraHandler.MAIN_POS.y)
                             {
                                 this.camState = CameraHandler.IDLE;
-                                var tmpYPos = CameraHandler.MAIN_POS.y;
                                 var tmpCamPos = this.cameraTransform.position;
-                                tmpCamPos.y = tmpYPos;
+                                tmpCamPos.y = CameraHandler.MAIN_POS.y;
                                 this.cameraTransform.position = tmpCamPos;
                                 // Done only on arrival from splash. Returning to main from other
                                 // screens leaves bgMain02 where it is.
@@ -282,9 +280,8 @@ public class CameraHandler : MonoBehaviour
                                 if (!(this.cameraTransform.position.x <= CameraHandler.MAIN_POS.x))
                                 {
                                     this.camState = CameraHandler.IDLE;
-                                    var tmpXPos = CameraHandler.MAIN_POS.x;
                                     var tmpCamPos = this.cameraTransform.position;
-                                    tmpCamPos.x = tmpXPos;
+                                    tmpCamPos.x = CameraHandler.MAIN_POS.x;
                                     this.cameraTransform.position = tmpCamPos;
                                     CameraHandler.menuSpeed = 0;
                                 }
@@ -329,9 +326,8 @@ public class CameraHandler : MonoBehaviour
                                     if (!(this.cameraTransform.position.x >= CameraHandler.MAIN_POS.x))
                                     {
                                         this.camState = CameraHandler.IDLE;
-                                        var tmpXPos = CameraHandler.MAIN_POS.x;
                                         var tmpCamPos = this.cameraTransform.position;
-                                        tmpCamPos.x = tmpXPos;
+                                        tmpCamPos.x = CameraHandler.MAIN_POS.x;
                                         this.cameraTransform.position = tmpCamPos;
                                         CameraHandler.menuSpeed = 0;
                                     }
@@ -378,9 +374,8 @@ public class CameraHandler : MonoBehaviour
                                         if (!(this.cameraTransform.position.y <= CameraHandler.MAIN_POS.y))
                                         {
                                             this.camState = CameraHandler.IDLE;
-                                            var tmpYPos = CameraHandler.MAIN_POS.y;
                                             var tmpCamPos = this.cameraTransform.position;
-                                            tmpCamPos.y = tmpYPos;
+                                            tmpCamPos.y = CameraHandler.MAIN_POS.y;
                                             this.cameraTransform.position = tmpCamPos;
                                             CameraHandler.menuSpeed = 0;
                                         }
@@ -441,9 +436,8 @@ public class CameraHandler : MonoBehaviour
                             if (!(this.cameraTransform.position.x <= CameraHandler.OPTIONS_POS.x))
                             {
                                 this.camState = CameraHandler.IDLE;
-                                var tmpXPos = CameraHandler.OPTIONS_POS.x;
                                 var tmpCamPos = this.cameraTransform.position;
-                                tmpCamPos.x = tmpXPos;
+                                tmpCamPos.x = CameraHandler.OPTIONS_POS.x;
                                 this.cameraTransform.position = tmpCamPos;
                                 CameraHandler.menuSpeed = 0;
                             }
@@ -500,9 +494,8 @@ public class CameraHandler : MonoBehaviour
                                 if (!(this.cameraTransform.position.x >= CameraHandler.STORE_POS.x))
                                 {
                                     this.camState = CameraHandler.IDLE;
-                                    var tmpXPos = CameraHandler.STORE_POS.x;
                                     var tmpCamPos = this.cameraTransform.position;
-                                    tmpCamPos.x = tmpXPos;
+                                    tmpCamPos.x = CameraHandler.STORE_POS.x;
                                     this.cameraTransform.position = tmpCamPos;
                                     CameraHandler.menuSpeed = 0;
                                 }
@@ -563,9 +556,8 @@ public class CameraHandler : MonoBehaviour
                                         if (!(this.cameraTransform.position.y >= CameraHandler.WORLDS_POS.y))
                                         {
                                             this.camState = CameraHandler.IDLE;
-                                            var tmpYPos = CameraHandler.WORLDS_POS.y;
                                             var tmpCamPos = this.cameraTransform.position;
-                                            tmpCamPos.y = tmpYPos;
+                                            tmpCamPos.y = CameraHandler.WORLDS_POS.y;
                                             this.cameraTransform.position = tmpCamPos;
                                             CameraHandler.menuSpeed = 0;
                                         }
@@ -610,9 +602,8 @@ public class CameraHandler : MonoBehaviour
                                             if (!(this.cameraTransform.position.y <= CameraHandler.WORLDS_POS.y))
                                             {
                                                 this.camState = CameraHandler.IDLE;
-                                                var tmpYPos = CameraHandler.WORLDS_POS.y;
                                                 var tmpCamPos = this.cameraTransform.position;
-                                                tmpCamPos.y = tmpYPos;
+                                                tmpCamPos.y = CameraHandler.WORLDS_POS.y;
                                                 this.cameraTransform.position = tmpCamPos;
                                                 CameraHandler.menuSpeed = 0;
                                             }
@@ -671,9 +662,8 @@ public class CameraHandler : MonoBehaviour
                                         if (!(this.cameraTransform.position.y >= CameraHandler.STAGES_POS.y))
                                         {
                                             this.camState = CameraHandler.IDLE;
-                                            var tmpYPos = CameraHandler.STAGES_POS.y;
                                             var tmpCamPos = this.cameraTransform.position;
-                                            tmpCamPos.y = tmpYPos;
+                                            tmpCamPos.y = CameraHandler.STAGES_POS.y;
                                             this.cameraTransform.position = tmpCamPos;
                                             CameraHandler.menuSpeed = 0;
                                         }
