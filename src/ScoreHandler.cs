@@ -328,9 +328,7 @@ public class ScoreHandler : MonoBehaviour
 			comboTimer = 0;
 			currentHit ++;
 			
-			int tmpScore = currentHit*score;
-			
-			totalScore += tmpScore;
+			totalScore += currentHit*score;
 						
 			// Tmp count new energy bonus
 			numEnergy++;
@@ -365,10 +363,8 @@ public class ScoreHandler : MonoBehaviour
 	}
 	
 	// Compute score to reach
-	public static void ComputeScoreToReach(int level)
+	public static void ComputeScoreToReach(int targetStage)
 	{
-		int targetStage = level;
-		
 		if(targetStage == 1)
 			scoreToReach = STAGE_1_SCORE;
 		else if(targetStage == 2)
@@ -468,10 +464,8 @@ public class ScoreHandler : MonoBehaviour
 	}	
 	
 	// Compute new delta star
-	public static void ComputeDeltaStar(int level)
+	public static void ComputeDeltaStar(int targetStage)
 	{
-		int targetStage = level;
-		
 		if(targetStage == 1)
 			deltaStarBase = STAGE_1_SCORE/6;
 		else if(targetStage == 2)

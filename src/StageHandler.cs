@@ -322,30 +322,31 @@ eEnergybarInsideRenderer.material.mainTexture = null;
  /// </summary>
  private IEnumerator WarmUp() {
     
-    GameObject prefabFX1 = (GameObject)Resources.Load("Prefabs/bombFX");
-    GameObject prefabFX2 = (GameObject)Resources.Load("Prefabs/laserFX");
+    GameObject bombFXPrefab = (GameObject)Resources.Load("Prefabs/bombFX");
+    GameObject laserFXPrefab = (GameObject)Resources.Load("Prefabs/laserFX");
      Vector3 pos = new Vector3(CameraHandler.INGAME_POS.x,CameraHandler.INGAME_POS.y,CameraHandler.INGAME_POS.z + 100);
  
-    Transform i1 = (Transform)Instantiate(prefabFX1.transform,pos,prefabFX1.transform.rotation);
-    Transform i2 = (Transform)Instantiate(prefabFX2.transform,pos,prefabFX2.transform.rotation);
-    i1.parent = transform;
-    i2.parent = transform;
-    BombFXHandler script1 = (BombFXHandler)i1.GetComponentInChildren(typeof(BombFXHandler));
-    LaserFXHandler script2 = (LaserFXHandler)i2.GetComponentInChildren(typeof(LaserFXHandler));
+    Transform bombFX = (Transform)Instantiate(bombFXPrefab.transform,pos,bombFXPrefab.transform.rotation);
+    Transform laserFX = (Transform)Instantiate(laserFXPrefab.transform,pos,laserFXPrefab.transform.rotation);
+    bombFX.parent = transform;
+    laserFX.parent = transform;
+    BombFXHandler bombFXScript = (BombFXHandler)bombFX.GetComponentInChildren(typeof(BombFXHandler));
+    LaserFXHandler laserFXScript = (LaserFXHandler)laserFX.GetComponentInChildren(typeof(LaserFXHandler));
     // The handler, collider and rigidbody are removed so the copies cannot act on the playfield.
-    // Destroy is deferred to the end of the frame, so script1 can still be read on the next lines.
-    Destroy(script1);
-    Destroy(script1.collider);
-    Destroy(script1.rigidbody);
-    Destroy(script2);
-    Destroy(script2.collider);
-    Destroy(script2.rigidbody);
+    // Destroy is deferred to the end of the frame, so each script can still be read on the next
+    // lines.
+    Destroy(bombFXScript);
+    Destroy(bombFXScript.collider);
+    Destroy(bombFXScript.rigidbody);
+    Destroy(laserFXScript);
+    Destroy(laserFXScript.collider);
+    Destroy(laserFXScript.rigidbody);
     
     
     // The copies live through the fade-in and are then destroyed.
     yield return new WaitForSeconds(0.5f); //Intro time
-    Destroy(i1.gameObject);
-    Destroy(i2.gameObject);
+    Destroy(bombFX.gameObject);
+    Destroy(laserFX.gameObject);
 }
  /// <summary>
  /// Starts a stage. When total is true, shared audio and component assets are loaded as well;
@@ -363,21 +364,17 @@ eEnergybarInsideRenderer.material.mainTexture = null;
     
      // The skin and both bars start fully transparent and the inner bar starts at zero width,
      // ready for the fade-in in Update.
-     float alpha = 0;
-    Color color = skinRenderer.material.color;
-    color.a = alpha;
+     Color color = skinRenderer.material.color;
+    color.a = 0;
     skinRenderer.material.color = color;
-    alpha = 0;
     color = eEnergybarOutsideRenderer.material.color;
-    color.a = alpha;
+    color.a = 0;
     eEnergybarOutsideRenderer.material.color = color;
-    alpha = 0;
     color = eEnergybarInsideRenderer.material.color;
-    color.a = alpha;
+    color.a = 0;
     eEnergybarInsideRenderer.material.color = color;
-    alpha = 0;
     Vector3 scale = eEnergybarInsideTransform.localScale;
-    scale.x = alpha;
+    scale.x = 0;
     eEnergybarInsideTransform.localScale = scale;
     effectsTransform.gameObject.active = true;
     worldBGRenderer.gameObject.active = true;
@@ -419,22 +416,18 @@ eEnergybarInsideRenderer.material.mainTexture = null;
  public virtual void Update() {
     if(LoopHandler.gameInPause) return;
     float deltaTime = Time.deltaTime;
-    float alpha;
     Color color;
 
     if(stageState == INITING) {
         // Alpha rises 0.5 per second, so the fade-in takes about 2 seconds.
-        alpha = skinRenderer.material.color.a + deltaTime * 0.5f;
         color = skinRenderer.material.color;
-        color.a = alpha;
+        color.a = skinRenderer.material.color.a + deltaTime * 0.5f;
         skinRenderer.material.color = color;
-        alpha = eEnergybarOutsideRenderer.material.color.a + deltaTime * 0.5f;
         color = eEnergybarOutsideRenderer.material.color;
-        color.a = alpha;
+        color.a = eEnergybarOutsideRenderer.material.color.a + deltaTime * 0.5f;
         eEnergybarOutsideRenderer.material.color = color;
-        alpha = eEnergybarInsideRenderer.material.color.a + deltaTime * 0.5f;
         color = eEnergybarInsideRenderer.material.color;
-        color.a = alpha;
+        color.a = eEnergybarInsideRenderer.material.color.a + deltaTime * 0.5f;
         eEnergybarInsideRenderer.material.color = color;
 
         // Only the skin is tested. All three alphas start at 0 and rise by the same step, so they
@@ -442,17 +435,14 @@ eEnergybarInsideRenderer.material.mainTexture = null;
         if(skinRenderer.material.color.a >= 1) {
             stageState = UPDATING;
             // Snaps the alphas back to exactly 1, because the last step can overshoot.
-            alpha = 1;
             color = skinRenderer.material.color;
-            color.a = alpha;
+            color.a = 1;
             skinRenderer.material.color = color;
-            alpha = 1;
             color = eEnergybarOutsideRenderer.material.color;
-            color.a = alpha;
+            color.a = 1;
             eEnergybarOutsideRenderer.material.color = color;
-            alpha = 1;
             color = eEnergybarInsideRenderer.material.color;
-            color.a = alpha;
+            color.a = 1;
             eEnergybarInsideRenderer.material.color = color;
             
             // The score target and star step are computed only once the fade-in ends, before the
@@ -469,9 +459,8 @@ eEnergybarInsideRenderer.material.mainTexture = null;
         if(inScale > maxEnergybarInsideScale) inScale = maxEnergybarInsideScale;
         // The bar is only rescaled on frames where the score has changed.
         if(ScoreHandler.totalScore != ScoreHandler.lastTotalScore) {
-            alpha = inScale;
             Vector3 scale = eEnergybarInsideTransform.localScale;
-            scale.x = alpha;
+            scale.x = inScale;
             eEnergybarInsideTransform.localScale = scale;
         }
         
@@ -483,32 +472,26 @@ eEnergybarInsideRenderer.material.mainTexture = null;
     } else if(stageState == CLEARING) {
 
         // Mirrors the fade-in: alpha falls 0.5 per second.
-        alpha = skinRenderer.material.color.a - deltaTime * 0.5f;
         color = skinRenderer.material.color;
-        color.a = alpha;
+        color.a = skinRenderer.material.color.a - deltaTime * 0.5f;
         skinRenderer.material.color = color;
-        alpha = eEnergybarOutsideRenderer.material.color.a - deltaTime * 0.5f;
         color = eEnergybarOutsideRenderer.material.color;
-        color.a = alpha;
+        color.a = eEnergybarOutsideRenderer.material.color.a - deltaTime * 0.5f;
         eEnergybarOutsideRenderer.material.color = color;
-        alpha = eEnergybarInsideRenderer.material.color.a - deltaTime * 0.5f;
         color = eEnergybarInsideRenderer.material.color;
-        color.a = alpha;
+        color.a = eEnergybarInsideRenderer.material.color.a - deltaTime * 0.5f;
         eEnergybarInsideRenderer.material.color = color;
 
         if(skinRenderer.material.color.a <= 0) {
             // Clamping to exactly 0 lets the equality test below succeed.
-            alpha = 0;
             color = skinRenderer.material.color;
-            color.a = alpha;
+            color.a = 0;
             skinRenderer.material.color = color;
-            alpha = 0;
             color = eEnergybarOutsideRenderer.material.color;
-            color.a = alpha;
+            color.a = 0;
             eEnergybarOutsideRenderer.material.color = color;
-            alpha = 0;
             color = eEnergybarInsideRenderer.material.color;
-            color.a = alpha;
+            color.a = 0;
             eEnergybarInsideRenderer.material.color = color;
         }
         
