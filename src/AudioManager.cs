@@ -30,10 +30,10 @@ public class AudioManager : MonoBehaviour
         // it. The clips are reloaded on every call.
         if(menuMusicClip == null)
             {
-            menuMusicClip = ((AudioClip)(Resources.Load("Audio/crazy_kangaroo_full_loop")));
+            menuMusicClip = (AudioClip)Resources.Load("Audio/crazy_kangaroo_full_loop");
         }
-        uiButtonPressedSFX = ((AudioClip)(Resources.Load("Audio/Effects/ui_button_pressed")));
-        uiClearDataSFX = ((AudioClip)(Resources.Load("Audio/Effects/ui_clear_data")));
+        uiButtonPressedSFX = (AudioClip)Resources.Load("Audio/Effects/ui_button_pressed");
+        uiClearDataSFX = (AudioClip)Resources.Load("Audio/Effects/ui_clear_data");
     }
     
     public static void LoadInGameAssets()
@@ -44,20 +44,20 @@ public class AudioManager : MonoBehaviour
             {
             inGameMusicClip = menuMusicClip;
         }
-        cannonShootSFX = ((AudioClip)(Resources.Load("Audio/Effects/cannon_shoot")));
-        cometBounceSFX = ((AudioClip)(Resources.Load("Audio/Effects/comet_bounce")));
-        energyAbsorbSFX = ((AudioClip)(Resources.Load("Audio/Effects/energy_absorb")));
-        powerupSFX = ((AudioClip)(Resources.Load("Audio/Effects/power_up")));
-        generatorSFX = ((AudioClip)(Resources.Load("Audio/Effects/generator")));
-        wallSFX = ((AudioClip)(Resources.Load("Audio/Effects/wall_impact")));
+        cannonShootSFX = (AudioClip)Resources.Load("Audio/Effects/cannon_shoot");
+        cometBounceSFX = (AudioClip)Resources.Load("Audio/Effects/comet_bounce");
+        energyAbsorbSFX = (AudioClip)Resources.Load("Audio/Effects/energy_absorb");
+        powerupSFX = (AudioClip)Resources.Load("Audio/Effects/power_up");
+        generatorSFX = (AudioClip)Resources.Load("Audio/Effects/generator");
+        wallSFX = (AudioClip)Resources.Load("Audio/Effects/wall_impact");
         // The star catch effect loads the same asset as uiClearDataSFX.
-        starSFX = ((AudioClip)(Resources.Load("Audio/Effects/ui_clear_data")));
-        kingAbsorbSFX = ((AudioClip)(Resources.Load("Audio/Effects/king_absorb")));
-        energyBalloonSFX = ((AudioClip)(Resources.Load("Audio/Effects/energy_balloon")));
-        energyGhostSFX = ((AudioClip)(Resources.Load("Audio/Effects/ghost_moan")));
-        screenFreezeSFX = ((AudioClip)(Resources.Load("Audio/Effects/screen_freeze")));
-        laserBeamSFX = ((AudioClip)(Resources.Load("Audio/Effects/laser_beam")));
-        vortexBombSFX = ((AudioClip)(Resources.Load("Audio/Effects/vortex_bomb")));
+        starSFX = (AudioClip)Resources.Load("Audio/Effects/ui_clear_data");
+        kingAbsorbSFX = (AudioClip)Resources.Load("Audio/Effects/king_absorb");
+        energyBalloonSFX = (AudioClip)Resources.Load("Audio/Effects/energy_balloon");
+        energyGhostSFX = (AudioClip)Resources.Load("Audio/Effects/ghost_moan");
+        screenFreezeSFX = (AudioClip)Resources.Load("Audio/Effects/screen_freeze");
+        laserBeamSFX = (AudioClip)Resources.Load("Audio/Effects/laser_beam");
+        vortexBombSFX = (AudioClip)Resources.Load("Audio/Effects/vortex_bomb");
     }
     
     
@@ -105,7 +105,7 @@ public class AudioManager : MonoBehaviour
             aSourceMusic.volume = aSourceMusic.volume - Time.deltaTime;
             // The volume is clamped to 0 before the clip swap, so fading in always starts from
             // silence.
-            if(!((aSourceMusic.volume > 0)))
+            if(!(aSourceMusic.volume > 0))
                 {
                 aSourceMusic.volume = 0f;
                 fadeState = MUSIC_FADE_IN;
@@ -138,7 +138,7 @@ public class AudioManager : MonoBehaviour
             if(fadeState == MUSIC_FADE_OUT_THEN_PAUSE)
                 {
                 aSourceMusic.volume = aSourceMusic.volume - Time.deltaTime;
-                if(!((aSourceMusic.volume > 0)))
+                if(!(aSourceMusic.volume > 0))
                     {
                     aSourceMusic.volume = 0f;
                     fadeState = NONE;
@@ -166,7 +166,7 @@ public class AudioManager : MonoBehaviour
                 if(fadeState == MUSIC_FADE_OUT_THEN_STOP)
                     {
                     aSourceMusic.volume = aSourceMusic.volume - Time.deltaTime;
-                    if(!((aSourceMusic.volume > 0)))
+                    if(!(aSourceMusic.volume > 0))
                         {
                         aSourceMusic.volume = 0f;
                         fadeState = NONE;
@@ -194,7 +194,7 @@ public class AudioManager : MonoBehaviour
                         aSourceMusic.volume = aSourceMusic.volume + Time.deltaTime;
                         // 0.6 is the music ceiling. Fading in stops there instead of at full
                         // volume.
-                        if(!((aSourceMusic.volume < 0.6F)))
+                        if(!(aSourceMusic.volume < 0.6F))
                             {
                             aSourceMusic.volume = 0.6F;
                             fadeState = NONE;

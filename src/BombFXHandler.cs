@@ -87,7 +87,7 @@ public class BombFXHandler : MonoBehaviour
     /// </summary>
     public virtual void Clear(bool total)
     {
-        if(!(total))
+        if(!total)
             {
             bombFXState = ZOMBIE;
         }

@@ -27,8 +27,7 @@ public class ShootingStarGenerator : MonoBehaviour
 	/// </summary>
 	public virtual void LoadMenuAssets()
 	{
-		GameObject tmpObject = (GameObject)Resources.Load("Prefabs/UI_Menu/ShootingStar");	
-		shootingStarPrefab = tmpObject.transform;
+		shootingStarPrefab = ((GameObject)Resources.Load("Prefabs/UI_Menu/ShootingStar")).transform;
 	}
 	
 	public virtual void UnloadMenuAssets()

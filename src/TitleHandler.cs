@@ -21,7 +21,7 @@ public class TitleHandler : MonoBehaviour
 	    {
 			// At 4.65 units per second, one grow or shrink leg between 12 and 14 takes about 0.43
 			// seconds.
-			float animSpeed = ((Time.deltaTime) * 4.65f);
+			float animSpeed = Time.deltaTime * 4.65f;
 			  if (animState == SCALE_UP)
 			  {
 				  logoTransform.localScale = logoTransform.localScale + new Vector3(animSpeed, animSpeed, 0);
