@@ -60,20 +60,19 @@ public class TextShootCounterHandler : MonoBehaviour
 	    {
 			t += Time.deltaTime;
 			if (t < 1) {
-				float x = P1_BOUNCE * t;
-				float y = P2_BOUNCE;
+				float rad = P1_BOUNCE * t;
 				// The swing amplitude shrinks linearly from MAX_SCALE at t = 0 to zero at t = 1,
 				// e.g. 0.125 at t = 0.5.
-				float x1 = Mathf.Cos(x + y)*(MAX_SCALE*(1-t));
-				float x2 = x1;
-				if (x1 < 0)
-					x1 = -x1;
-				if (x2 < 0)
-					x2 = -x2;
-				x1 += START_X_SCALE;// Because COS is from -1...0...+1 and we don't want negative values...
-				x2 += START_Y_SCALE;
-				tmpVec.x = x1;
-				tmpVec.y = x2;
+				float scaleX = Mathf.Cos(rad + P2_BOUNCE)*(MAX_SCALE*(1-t));
+				float scaleY = scaleX;
+				if (scaleX < 0)
+					scaleX = -scaleX;
+				if (scaleY < 0)
+					scaleY = -scaleY;
+				scaleX += START_X_SCALE;// Because COS is from -1...0...+1 and we don't want negative values...
+				scaleY += START_Y_SCALE;
+				tmpVec.x = scaleX;
+				tmpVec.y = scaleY;
 				tmpVec.z = 1;
 				eTransform.localScale = tmpVec;
 			} else
